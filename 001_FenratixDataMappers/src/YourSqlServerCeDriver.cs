@@ -1,4 +1,5 @@
 using System.Data;
+using System.Data.Common;
 using NHibernate.Driver;
 using NHibernate.SqlTypes;
 
@@ -9,14 +10,14 @@ namespace Fenratix.Data.Mappers
     /// </summary>
     public class YourSqlServerCeDriver : SqlServerCeDriver
     {
-        protected override void InitializeParameter(IDbDataParameter dbParam, string name, SqlType sqlType)
+        protected override void InitializeParameter(DbParameter dbParam, string name, SqlType sqlType)
         {
             base.InitializeParameter(dbParam, name, sqlType);
 
             // Only binary parameters are changed; every other type keeps what the base driver set.
             if (sqlType is BinarySqlType)
             {
-                // Reflection is used because IDbDataParameter has no SqlDbType member.
+                // Reflection is used because DbParameter has no SqlDbType member.
                 var propertyInfo = dbParam.GetType().GetProperty("SqlDbType");
                 propertyInfo.SetValue(dbParam, SqlDbType.Image, null);
             }
