@@ -38,7 +38,7 @@ namespace Fenratix.Data.Mappers
             Map(x => x.Pregunta5, "Pregunta5");
             Map(x => x.Pregunta6, "Pregunta6");
             Map(x => x.Pregunta7, "Pregunta7");
-            // Pregunta8 has no mapping, so no Pregunta8 value is read from or written to Habitos.
+            Map(x => x.Pregunta8, "Pregunta8");
             Map(x => x.Pregunta9, "Pregunta9");
             Map(x => x.Pregunta10, "Pregunta10");
             // Many visits can point at one patient; the patient mapping has no collection back to
