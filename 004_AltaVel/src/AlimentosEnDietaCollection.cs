@@ -90,7 +90,7 @@ namespace AltaVel
             // Dates are stored without time so save and cargar match on the same day regardless of
             // the hour the consultation ran.
             fechaConsulta = fechaConsulta.Date; // Eliminar hora, minuto y segundo
-            Paciente paciente = DataContext.GetById<Paciente>(IDpaciente);
+            Fenratix.Domain.Paciente paciente = DataContext.GetById<Fenratix.Domain.Paciente>(IDpaciente);
 
 
             Query q = new Query();

@@ -257,7 +257,7 @@ namespace AltaVel
 
             return true;
         }
-        public bool CrearNuevo(Paciente pacienteRow,DateTime fechaConsulta)
+        public bool CrearNuevo(Fenratix.Domain.Paciente pacienteRow,DateTime fechaConsulta)
         {
             try
             {

@@ -18,7 +18,7 @@ namespace AltaVel
         [XmlIgnore]
         public IDataContext DataContext { get; set; }
         [XmlIgnore]
-        public Paciente Paciente { get; private set; }
+        public Fenratix.Domain.Paciente Paciente { get; private set; }
         
         [XmlElement("s")]
         public string Seccion { get; set; }

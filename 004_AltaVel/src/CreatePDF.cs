@@ -661,7 +661,7 @@ namespace AltaVel
                 " ",
             };
             // A very small font and tight padding keep the eight columns on one landscape page.
-            document.Add(PDFDocumentGenerator.CreateTable(8, PDFDocumentGenerator.CreateInvidualCell(equivalenciasData, tryp: false, fontSize:3), AlignmentX.Center, 3f, 3f, 100f));
+            document.Add(PDFDocumentGenerator.CreateTable(8, PDFDocumentGenerator.CreateInvidualCell(equivalenciasData, borders: false, fontSize:3), AlignmentX.Center, 3f, 3f, 100f));
             document.Close();
         }
 

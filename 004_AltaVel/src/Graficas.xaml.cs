@@ -1,7 +1,6 @@
 using Microsoft.Windows.Controls;
 using Fenratix.Data;
 using Fenratix.Domain;
-using AltaVel.Model;
 using Ookii.Dialogs.Wpf;
 using System;
 using System.Collections.Generic;

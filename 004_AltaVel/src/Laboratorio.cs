@@ -23,7 +23,7 @@ namespace AltaVel
         }
 
         [XmlIgnore]
-        public Paciente Paciente { get; private set; }
+        public Fenratix.Domain.Paciente Paciente { get; private set; }
 
         [XmlIgnore]
         public int Id { get; set; }

@@ -1,7 +1,6 @@
 using Fenratix.Domain;
 using Fenratix.Data;
 using Fenratix.Generics;
-using Fenratix.Generics.Menu;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
@@ -34,7 +33,7 @@ namespace AltaVel
         /// </summary>
         private void SeleccionarPaciente_Click(object sender, RoutedEventArgs e)
         {
-            Paciente paciente = (sender as Button).Tag as Paciente;
+            Fenratix.Domain.Paciente paciente = (sender as Button).Tag as Fenratix.Domain.Paciente;
             // The patient is passed as the event source, so listeners get a Paciente there, not a
             // control.
             RaiseEvent(new RoutedEventArgs(ListaPacientes.SeleccionarPacienteClickEvent, paciente));
@@ -47,8 +46,8 @@ namespace AltaVel
 
         public void ReloadPacientes()
         {
-            IList<Paciente> pacientes = App.Get<IDataContext>().GetAll<Paciente>();
-            BindingList<Paciente> list = new BindingList<Paciente>(pacientes);
+            IList<Fenratix.Domain.Paciente> pacientes = App.Get<IDataContext>().GetAll<Fenratix.Domain.Paciente>();
+            BindingList<Fenratix.Domain.Paciente> list = new BindingList<Fenratix.Domain.Paciente>(pacientes);
 
             pacientesListCollectionView = new BindingListCollectionView(list);
 
@@ -63,8 +62,8 @@ namespace AltaVel
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
-            IList<Paciente> pacientes = App.Get<IDataContext>().GetAll<Paciente>();
-            BindingList<Paciente> list = new BindingList<Paciente>(pacientes);
+            IList<Fenratix.Domain.Paciente> pacientes = App.Get<IDataContext>().GetAll<Fenratix.Domain.Paciente>();
+            BindingList<Fenratix.Domain.Paciente> list = new BindingList<Fenratix.Domain.Paciente>(pacientes);
 
             pacientesListCollectionView = new BindingListCollectionView(list);
 
@@ -109,10 +108,10 @@ namespace AltaVel
                 nombre = nombre + " " + segundoNombre;
             }
 
-            IList<Paciente> pacientes = App.Get<IDataContext>().GetAll<Paciente>();
+            IList<Fenratix.Domain.Paciente> pacientes = App.Get<IDataContext>().GetAll<Fenratix.Domain.Paciente>();
             // Both sides are lowercased to make the match case-insensitive. Empty search text
             // matches every patient.
-            IEnumerable<Paciente> pacientesBuscados = pacientes.Where(x => x.Nombre.ToLower().Contains(nombre.ToLower()));
+            IEnumerable<Fenratix.Domain.Paciente> pacientesBuscados = pacientes.Where(x => x.Nombre.ToLower().Contains(nombre.ToLower()));
 
 
 

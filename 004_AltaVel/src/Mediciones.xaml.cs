@@ -228,14 +228,14 @@ namespace AltaVel
         /// any step throws. It does not load the new record into the screen; CambiarLlave does
         /// that.
         /// </summary>
-        public bool CrearNuevo(Paciente pacienteRow, DateTime fechaConsulta)
+        public bool CrearNuevo(Fenratix.Domain.Paciente pacienteRow, DateTime fechaConsulta)
         {
             try
             {
                 //Valida si ya existe una consulta en la base de datos con los mismos parametros.
-                if (QueryHelper.ValidateIfExistAConsultInDateTime<Medicion>("FechaConsulta", fechaConsulta, "Paciente.ID", pacienteRow.ID, false, false))
+                if (QueryHelper.ValidateIfExistAConsultInDateTime<Fenratix.Domain.Medicion>("FechaConsulta", fechaConsulta, "Paciente.ID", pacienteRow.ID, false, false))
                     return false;
-                Medicion newenfermedadrow = new Medicion();
+                Fenratix.Domain.Medicion newenfermedadrow = new Fenratix.Domain.Medicion();
                 newenfermedadrow.Paciente = pacienteRow;
                 newenfermedadrow.FechaConsulta = fechaConsulta;
                 // A new record starts with physical activity at 0.

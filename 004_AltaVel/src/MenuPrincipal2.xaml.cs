@@ -6,12 +6,10 @@ namespace AltaVel
   using System.Windows.Controls;
   using System.Windows.Documents;
   using NutriChartsUserControl;
-  using Fenratix.Extensions;
   using Fenratix.Domain;
   using Fenratix.Data;
 
   using Fenratix.Generics;
-  using Fenratix.Generics.Graphics.ExcelGenerator;
 
   using Newtonsoft.Json;
   using Fenratix.Generics.Exportacion;
@@ -463,18 +461,18 @@ namespace AltaVel
     {
       if (ActualPage == Page.DatosGenerales)
       {
-        ShowPrompt(promptUserLogin,TiposExportacionEnum.DatosGenerales);
+        ShowPrompt(promptUserLogin,TiposExportacionEnum.ExportacionDatosGenerales);
       }else if (ActualPage == Page.Expediente)
       {
-        ShowPrompt(promptUserLogin, TiposExportacionEnum.Expediente);
+        ShowPrompt(promptUserLogin, TiposExportacionEnum.ExportacionPacienteCompleto);
       }
       else if (ActualPage == Page.DietaUsuario)
       {
-        ShowPrompt(promptUserLogin, TiposExportacionEnum.Dietas);
+        ShowPrompt(promptUserLogin, TiposExportacionEnum.ExportacionCatDietas);
       }
       else
       {
-        ShowPrompt(promptUserLogin, TiposExportacionEnum.Consultas);
+        ShowPrompt(promptUserLogin, TiposExportacionEnum.ExportacionConsultas);
       }
       
     }
@@ -1188,7 +1186,7 @@ namespace AltaVel
         //Comparar tipo de exportación
         switch (promptUserLogin.TiposExportacion)
         {
-          case TiposExportacionEnum.DatosGenerales:
+          case TiposExportacionEnum.ExportacionDatosGenerales:
 
             string datosGenerales_json = this.datosGenerales.ExportJson();
 
@@ -1221,8 +1219,9 @@ namespace AltaVel
               }
 
               bool success = false;
-              // MensajeExportar turns the code into a message and sets success through ref.
-              string mensaje = MensajesExportacion.MensajeExportar(resultadoDatosGenerales, ref success);
+              // MensajeExportar turns the code into a message; success comes back true when that
+              // message is an error.
+              string mensaje = MensajesExportacion.MensajeExportar(resultadoDatosGenerales, out success);
 
               if (success)
               {
@@ -1235,7 +1234,7 @@ namespace AltaVel
               }
             }
             break;
-          case TiposExportacionEnum.Expediente:
+          case TiposExportacionEnum.ExportacionPacienteCompleto:
 
             string respuestaExportar = expediente.ExportJSon(promptUserLogin.NombreUsuario, promptUserLogin.ContraseinaUsuario,PacientSelected);
             this.AgregarResume("Respuesta de la exportación: \n" + respuestaExportar);
@@ -1253,9 +1252,9 @@ namespace AltaVel
               if (long.TryParse(respuestaExportarArray[0], out resultadoExportacionExpediente))
               {
                 bool success = false;
-                string mensaje = MensajesExportacion.MensajeExportar(resultadoExportacionExpediente, ref success);
-                // Here a false success is treated as the good result, the opposite of the other
-                // export branches.
+                string mensaje = MensajesExportacion.MensajeExportar(resultadoExportacionExpediente, out success);
+                // success is true when the message is an error, as in the other export branches,
+                // so false is the good result.
                 if (!success)
                 {
                   string consultas = MensajesExportacion.ObtenerConsultasCreadas(respuestaExportarArray);
@@ -1274,7 +1273,7 @@ namespace AltaVel
             }
 
             break;
-          case TiposExportacionEnum.Consultas:
+          case TiposExportacionEnum.ExportacionConsultas:
 
 
             server exportTorbevo1 = new server();
@@ -1315,7 +1314,7 @@ namespace AltaVel
                 else
                 {
                   bool success = false;
-                  string mensaje = MensajesExportacion.MensajeExportar(resultadoExportacionConsulta, ref success);
+                  string mensaje = MensajesExportacion.MensajeExportar(resultadoExportacionConsulta, out success);
 
                   if (success)
                   {
@@ -1333,7 +1332,7 @@ namespace AltaVel
               }
             }
             break;
-          case TiposExportacionEnum.Dietas:
+          case TiposExportacionEnum.ExportacionCatDietas:
 
             string json_dietaUsuario = dietaUsuario.ExportJSon();
 
@@ -1363,7 +1362,7 @@ namespace AltaVel
               }
 
               bool success = false;
-              string mensaje = MensajesExportacion.MensajeExportar(resultadoGrabarDieta, ref success);
+              string mensaje = MensajesExportacion.MensajeExportar(resultadoGrabarDieta, out success);
 
               if (success)
               {
@@ -1427,7 +1426,7 @@ namespace AltaVel
         }
 
         bool success = false;
-        string mensaje = MensajesExportacion.MensajeExportar(resultadoConsulta, ref success);
+        string mensaje = MensajesExportacion.MensajeExportar(resultadoConsulta, out success);
 
         if (success)
         {

@@ -159,7 +159,7 @@ namespace AltaVel
             var criteria = new Criteria("Paciente.ID", idPaciente, CriteriaOperator.Equal);
 
             query.Criteria.Add(criteria);
-            var mediciones = this.DataContext.GetByCriteria<Medicion>(query);
+            var mediciones = this.DataContext.GetByCriteria<Fenratix.Domain.Medicion>(query);
 
             // Unlike diets, these rows are not grouped, so two visits on the same date give two
             // buttons with the same date label.
@@ -249,7 +249,7 @@ namespace AltaVel
             var criteria = new Criteria("Paciente.ID", idPaciente, CriteriaOperator.Equal);
 
             query.Criteria.Add(criteria);
-            var habitos = this.DataContext.GetByCriteria<Habito>(query);
+            var habitos = this.DataContext.GetByCriteria<Fenratix.Domain.Habito>(query);
             foreach (var habito in habitos.OrderBy(habito => habito.FechaConsulta))
             {
                 this.listaBotones.Add(this.ConsultaButtonBuilder(habito.FechaConsulta));
@@ -265,7 +265,7 @@ namespace AltaVel
             var criteria = new Criteria("Paciente.ID", idPaciente, CriteriaOperator.Equal);
 
             query.Criteria.Add(criteria);
-            var signosVitales = this.DataContext.GetByCriteria<SignoVital>(query);
+            var signosVitales = this.DataContext.GetByCriteria<Fenratix.Domain.SignoVital>(query);
             foreach (var signoVital in signosVitales.OrderBy(signoVital => signoVital.FechaConsulta))
             {
                 this.listaBotones.Add(this.ConsultaButtonBuilder(signoVital.FechaConsulta));
@@ -283,7 +283,7 @@ namespace AltaVel
             var criteria = new Criteria("Paciente.ID", idPaciente, CriteriaOperator.Equal);
 
             query.Criteria.Add(criteria);
-            var clinicas = this.DataContext.GetByCriteria<Clinica>(query);
+            var clinicas = this.DataContext.GetByCriteria<Fenratix.Domain.Clinica>(query);
 
             foreach (var clinica in clinicas.OrderBy(clinica => clinica.FechaConsulta))
             {
@@ -300,7 +300,7 @@ namespace AltaVel
             var criteria = new Criteria("Paciente.ID", idPaciente, CriteriaOperator.Equal);
 
             query.Criteria.Add(criteria);
-            var laboratorios = this.DataContext.GetByCriteria<Laboratorio>(query);
+            var laboratorios = this.DataContext.GetByCriteria<Fenratix.Domain.Laboratorio>(query);
 
             foreach (var laboratorio in laboratorios.OrderBy(laboratorio => laboratorio.FechaConsulta))
             {
@@ -315,7 +315,7 @@ namespace AltaVel
 
             var query = new Query();
             query.Criteria.Add(new Criteria("Paciente.ID", idPaciente, CriteriaOperator.Equal));
-            var actividadesFisicasH = this.DataContext.GetByCriteria<ActividadFisica>(query);
+            var actividadesFisicasH = this.DataContext.GetByCriteria<Fenratix.Domain.ActividadFisica>(query);
 
             foreach (var actividadFisica in actividadesFisicasH.OrderBy(actividadFisica => actividadFisica.FechaConsulta))
             {

@@ -63,7 +63,7 @@ namespace AltaVel
         private Fenratix.Domain.SignoVital signoVitalRow;
 
         [XmlIgnore]
-        public Paciente Paciente { get; private set; }
+        public Fenratix.Domain.Paciente Paciente { get; private set; }
         [XmlElement("s")]
         public String Seccion { get; set; }
         [XmlIgnore]

@@ -83,7 +83,7 @@ namespace AltaVel
             Query query = new Query();
             Criteria criteria = new Criteria("Paciente.ID", idPaciente, CriteriaOperator.Equal);
             query.Criteria.Add(criteria);
-            IList<Medicion> list = DataContext.GetByCriteria<Fenratix.Domain.Medicion>(query);
+            IList<Fenratix.Domain.Medicion> list = DataContext.GetByCriteria<Fenratix.Domain.Medicion>(query);
 
             foreach (Fenratix.Domain.Medicion medicion in list.OrderBy(medicion => medicion.FechaConsulta))
             {
@@ -165,9 +165,9 @@ namespace AltaVel
             Query query = new Query();
             Criteria criteria = new Criteria("Paciente.ID", idPaciente, CriteriaOperator.Equal);
             query.Criteria.Add(criteria);
-            IList<Habito> list = DataContext.GetByCriteria<Fenratix.Domain.Habito>(query);
+            IList<Fenratix.Domain.Habito> list = DataContext.GetByCriteria<Fenratix.Domain.Habito>(query);
 
-            foreach (Habito habito in list.OrderBy(habito => habito.FechaConsulta))
+            foreach (Fenratix.Domain.Habito habito in list.OrderBy(habito => habito.FechaConsulta))
             {
                 habitos.Add(Folder.DocumentBuilder("Habitos", habito.FechaConsulta));
             }
@@ -181,9 +181,9 @@ namespace AltaVel
             Query query = new Query();
             Criteria criteria = new Criteria("Paciente.ID", idPaciente, CriteriaOperator.Equal);
             query.Criteria.Add(criteria);
-            IList<SignoVital> list = DataContext.GetByCriteria<Fenratix.Domain.SignoVital>(query);
+            IList<Fenratix.Domain.SignoVital> list = DataContext.GetByCriteria<Fenratix.Domain.SignoVital>(query);
 
-            foreach (SignoVital signoVital in list.OrderBy(signoVital => signoVital.FechaConsulta))
+            foreach (Fenratix.Domain.SignoVital signoVital in list.OrderBy(signoVital => signoVital.FechaConsulta))
             {
                 signosVitales.Add(Folder.DocumentBuilder("Signos vitales", signoVital.FechaConsulta));
             }
@@ -199,9 +199,9 @@ namespace AltaVel
             Query query = new Query();
             Criteria criteria = new Criteria("Paciente.ID", idPaciente, CriteriaOperator.Equal);
             query.Criteria.Add(criteria);
-            IList<Clinica> list = DataContext.GetByCriteria<Fenratix.Domain.Clinica>(query);
+            IList<Fenratix.Domain.Clinica> list = DataContext.GetByCriteria<Fenratix.Domain.Clinica>(query);
 
-            foreach (Clinica clinica in list.OrderBy(clinica => clinica.FechaConsulta))
+            foreach (Fenratix.Domain.Clinica clinica in list.OrderBy(clinica => clinica.FechaConsulta))
             {
                 clinicas.Add(Folder.DocumentBuilder("Clinicas", clinica.FechaConsulta));
             }
@@ -216,8 +216,8 @@ namespace AltaVel
             Criteria criteria = new Criteria("Paciente.ID", idPaciente, CriteriaOperator.Equal);
             query.Criteria.Add(criteria);
 
-            IList<Laboratorio> list = DataContext.GetByCriteria<Fenratix.Domain.Laboratorio>(query);
-            foreach (Laboratorio laboratorio in list.OrderBy(laboratorio => laboratorio.FechaConsulta))
+            IList<Fenratix.Domain.Laboratorio> list = DataContext.GetByCriteria<Fenratix.Domain.Laboratorio>(query);
+            foreach (Fenratix.Domain.Laboratorio laboratorio in list.OrderBy(laboratorio => laboratorio.FechaConsulta))
             {
                 laboratorios.Add(Folder.DocumentBuilder("Laboratorios", laboratorio.FechaConsulta));
             }
@@ -231,9 +231,9 @@ namespace AltaVel
             Query query = new Query();
             Criteria criteria = new Criteria("Paciente.ID", idPaciente, CriteriaOperator.Equal);
             query.Criteria.Add(criteria);
-            IList<ActividadFisica> list = DataContext.GetByCriteria<Fenratix.Domain.ActividadFisica>(query);
+            IList<Fenratix.Domain.ActividadFisica> list = DataContext.GetByCriteria<Fenratix.Domain.ActividadFisica>(query);
 
-            foreach (ActividadFisica actividadFisica in list.OrderBy(actividadFisica => actividadFisica.FechaConsulta))
+            foreach (Fenratix.Domain.ActividadFisica actividadFisica in list.OrderBy(actividadFisica => actividadFisica.FechaConsulta))
             {
                 actividadesFisicas.Add(Folder.DocumentBuilder("Actividades fisicas", actividadFisica.FechaConsulta));
             }

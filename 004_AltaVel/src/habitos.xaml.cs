@@ -23,7 +23,7 @@ namespace AltaVel
     public partial class Habitos : UserControl, ITreeable
     {
         #region Variables
-        private Fenratix.Domain.Habito habito;
+        private Habito habito;
 
         public Fenratix.Data.IDataContext DataContext { get; set; }
 
@@ -97,17 +97,17 @@ namespace AltaVel
         /// <summary>
         /// Crear un nuevo registro para el paciente en la fecha de la consulta.
         /// </summary>
-        public bool CrearNuevo(Paciente pacienteRow, DateTime fechaConsulta)
+        public bool CrearNuevo(Fenratix.Domain.Paciente pacienteRow, DateTime fechaConsulta)
         {
             try
             {
                 // There can be only one record per patient per consultation date. A duplicate
                 // returns false without adding anything.
-                if (QueryHelper.ValidateIfExistAConsultInDateTime<Habito>("FechaConsulta", fechaConsulta, "Paciente.ID", pacienteRow.ID))
+                if (QueryHelper.ValidateIfExistAConsultInDateTime<Fenratix.Domain.Habito>("FechaConsulta", fechaConsulta, "Paciente.ID", pacienteRow.ID))
                     return false;
                 // Every frequency starts at index 0 ("Nunca") and every question starts unchecked,
                 // so the new record scores 0 and shows green.
-                DataContext.Add<Habito>(new Habito()
+                DataContext.Add<Fenratix.Domain.Habito>(new Fenratix.Domain.Habito()
                 {
                     Paciente = pacienteRow,
                     FechaConsulta = fechaConsulta,

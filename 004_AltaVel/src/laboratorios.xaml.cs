@@ -19,7 +19,7 @@ namespace AltaVel
     public partial class Laboratorios : UserControl, ITreeable
     {
         #region Variables
-        private Fenratix.Domain.Laboratorio laboratorio;
+        private Laboratorio laboratorio;
 
         public Fenratix.Data.IDataContext DataContext { get; set; }
 
@@ -77,13 +77,13 @@ namespace AltaVel
         /// <summary>
         /// Crear un nuevo registro para el paciente en la fecha de la consulta.
         /// </summary>
-        public bool CrearNuevo(Paciente pacienteRow, DateTime fechaConsulta)
+        public bool CrearNuevo(Fenratix.Domain.Paciente pacienteRow, DateTime fechaConsulta)
         {
             try
             {
                 // A patient can have only one lab record per consultation date. If one already
                 // exists, false is returned.
-                if (QueryHelper.ValidateIfExistAConsultInDateTime<Laboratorio>("FechaConsulta", fechaConsulta, "Paciente.ID", pacienteRow.ID)) return false;
+                if (QueryHelper.ValidateIfExistAConsultInDateTime<Fenratix.Domain.Laboratorio>("FechaConsulta", fechaConsulta, "Paciente.ID", pacienteRow.ID)) return false;
                 Fenratix.Domain.Laboratorio record = new Fenratix.Domain.Laboratorio();
                 record.Paciente = pacienteRow;
                 record.FechaConsulta = fechaConsulta;

@@ -47,7 +47,7 @@ namespace AltaVel.ClasesExpediente
         [XmlIgnore]
         public int IDpaciente { get; set; }
         [XmlIgnore]
-        public Paciente Paciente { get; set; }
+        public Fenratix.Domain.Paciente Paciente { get; set; }
 
         [XmlIgnore]
         public IList<int> FrutaRow { get; set; }

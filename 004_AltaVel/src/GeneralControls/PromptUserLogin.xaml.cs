@@ -46,7 +46,7 @@ namespace AltaVel.GeneralControls
             }
         }
 
-        private TiposExportacionEnum tipoExportacion = TiposExportacionEnum.Comprimido;
+        private TiposExportacionEnum tipoExportacion = TiposExportacionEnum.Indefinido;
         public TiposExportacionEnum TiposExportacion
         {
             get

@@ -57,8 +57,8 @@ namespace AltaVel.Infrastructure
         /// </summary>
         public static IList<PdfPCell> CreateInvidualCell(
             IList<string> cellValues,
-            bool borders, 
-            float padding, 
+            bool borders = true, 
+            float padding = 2f, 
             float fontSize = 0)
         {
             IList<PdfPCell> pdfCells = new List<PdfPCell>();
@@ -108,7 +108,7 @@ namespace AltaVel.Infrastructure
         /// Each dictionary entry becomes two cells, key then value. Tables built from this need an
         /// even column count for pairs to stay on one row.
         /// </summary>
-        public static IList<PdfPCell> CreateCells(IDictionary<string, string> cellValues, bool borders, float padding, float fontSize = 0, AlignmentX aligmentKeyX = AlignmentX.Center, AlignmentX aligmentValueX = AlignmentX.Center)
+        public static IList<PdfPCell> CreateCells(IDictionary<string, string> cellValues, bool borders = true, float padding = 2f, float fontSize = 0, AlignmentX aligmentKeyX = AlignmentX.Center, AlignmentX aligmentValueX = AlignmentX.Center)
         {
             IList<PdfPCell> pdfCells = new List<PdfPCell>();
 
@@ -153,7 +153,7 @@ namespace AltaVel.Infrastructure
         /// <param name="spacingAfter">Espacio despues de la tabla.</param>
         /// <param name="spacingBefore">Espacio antes de la tabla.</param>
         /// <returns>Una tabla resultate.</returns>
-        public static PdfPTable CreateTable(int columns, IList<PdfPCell> cells, AlignmentX xAligment, float spacingAfter, float spacingBefore, float widthPercen = 0)
+        public static PdfPTable CreateTable(int columns, IList<PdfPCell> cells, AlignmentX xAligment, float spacingAfter = 0, float spacingBefore = 0, float widthPercen = 0)
         {
             PdfPTable table = new PdfPTable(columns);
             table.HorizontalAlignment = (int)xAligment;

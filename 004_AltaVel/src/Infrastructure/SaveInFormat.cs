@@ -33,7 +33,7 @@ namespace AltaVel.Infrastructure
         /// </summary>
         /// <param name="xDocument">Documento XDocument.</param>
         /// <returns>Documento XML.</returns>
-        public static XmlDocument ToXmlDocument(System.Xml.Linq.XDocument xDocument)
+        public static XmlDocument ToXmlDocument(this System.Xml.Linq.XDocument xDocument)
         {
             var xmlDocument = new XmlDocument();
             // The reader is disposed once loading has copied the content into the XmlDocument.
@@ -50,7 +50,7 @@ namespace AltaVel.Infrastructure
         /// </summary>
         /// <param name="xmlDocument">Documento XmlDocument.</param>
         /// <returns>Xml convertido a XDocument.</returns>
-        public static System.Xml.Linq.XDocument ToXDocument(XmlDocument xmlDocument)
+        public static System.Xml.Linq.XDocument ToXDocument(this XmlDocument xmlDocument)
         {
             using (var nodeReader = new XmlNodeReader(xmlDocument))
             {
