@@ -353,7 +353,7 @@ namespace AltaVel
             Query equivalentesQuery = new Query();
             equivalentesQuery.Criteria.Add(new Criteria("Paciente.ID", IDpaciente));
             equivalentesQuery.Criteria.Add(new Criteria("FechaConsulta", fechaConsulta));
-            DataContext.GetByCriteria<Habito>(equivalentesQuery);
+            DataContext.GetByCriteria<Fenratix.Domain.Habito>(equivalentesQuery);
             equivalentesRow = DataContext.GetByCriteria<Equivalente>(equivalentesQuery).FirstOrDefault();
             Mapper = new Infrastructure.MapperClass();
             equivalentes = Mapper.MappEquivalencias(equivalentesRow);

@@ -585,11 +585,11 @@ namespace AltaVel
                          {
                              #region "Mis Ingestas"
 
-                             // Each entry is encoded as "Id-Gramos" before JoinList prefixes its
-                             // order number. Example: "1-17-120|".
+                             // Each entry is encoded as its food's "OnLineId-Gramos" before JoinList
+                             // prefixes its order number. Example: "1-17-120|".
                              var elementos = RecorList.Where(recordatorio => recordatorio.Dia == fechaConsulta
                                                                            && recordatorio.Ingesta.ToUpper() == ingesta.ToUpper())
-                                                    .Select(recordatorio => recordatorio.Id + "-"+recordatorio.Gramos.ToString()).ToList();
+                                                    .Select(recordatorio => recordatorio.Alimento.OnLineId + "-"+recordatorio.Gramos.ToString()).ToList();
 
                              switch (ingesta.ToUpper().Trim())
                              {

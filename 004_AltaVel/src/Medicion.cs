@@ -75,14 +75,14 @@ namespace AltaVel {
 				}
 				else {
 					// Height divided by wrist perimeter. Cut-offs differ by Sexo. Example: 170 /
-					// 16 = 10.6 gives "Mediana" when Sexo is true and "Pequeña" when false.
+					// 16 = 10.6 gives "Pequeña" when Sexo is true and "Mediana" when false.
 					double ratio = (double)this.Estatura.Value / this.PerMunieca.Value;
 					string complexion = "";
 
 					if (this.Paciente.Sexo)
-						complexion = ratio <= 10.1 ? "Grande" : ratio <= 10.9 ? "Mediana" : "Pequeña";
+						complexion = ratio < 9.6 ? "Grande" : ratio <= 10.4 ? "Mediana" : "Pequeña";
 					else
-						complexion = ratio <= 9.6 ? "Grande" : ratio <= 10.3 ? "Mediana" : "Pequeña";
+						complexion = ratio < 10.1 ? "Grande" : ratio <= 11.0 ? "Mediana" : "Pequeña";
 
 					return complexion;
 				}
@@ -353,13 +353,13 @@ namespace AltaVel {
 				}
 
 				double musculoWurch;
-				// A fixed fraction of weight: 21.1 % when Sexo is false, 20.9 % when true.
-				// Example: 70 kg with Sexo true gives 14.6 kg.
+				// A fixed fraction of weight: 20.9 % when Sexo is false, 24.1 % when true.
+				// Example: 70 kg with Sexo true gives 16.9 kg.
 				if (this.Paciente.Sexo == false) {
-					musculoWurch = this.Peso.Value * 21.1 / 100;
+					musculoWurch = this.Peso.Value * 20.9 / 100;
 				}
 				else {
-					musculoWurch = this.Peso.Value * 20.9 / 100;
+					musculoWurch = this.Peso.Value * 24.1 / 100;
 				}
 
 				Medicion.pastelComponentes.update("Residual", musculoWurch);
@@ -389,7 +389,7 @@ namespace AltaVel {
 
                 // Reading GrasaKilos, RochaKilos and WurchKilos here refreshes their three pie
                 // slices. A single Matiegka read therefore updates all four components. Example:
-                // 70 kg - (12.7 + 10.9 + 14.6) = 31.8 kg.
+                // 70 kg - (12.7 + 10.9 + 16.9) = 29.5 kg.
                 double matiegka = this.Peso.Value - (this.GrasaKilos + this.RochaKilos + this.WurchKilos);
 
 				// A remainder of zero or less is reported as -2, kept apart from the -1 used for
@@ -428,7 +428,7 @@ namespace AltaVel {
 				if (this.Paciente.Sexo == false) //Mujer
 					wat = -2.097 + (0.1069 * this.Estatura.Value) + (0.2466 * this.Peso.Value);
 				else
-					wat = -(0.09516 * edad) + (0.1074 * this.Estatura.Value) + (0.3362 * this.Peso.Value);
+					wat = 2.447 - (0.09516 * edad) + (0.1074 * this.Estatura.Value) + (0.3362 * this.Peso.Value);
 
 				// Negative results are clamped to 0.
 				wat = wat < 0 ?0:wat;
@@ -584,7 +584,7 @@ namespace AltaVel {
 		public double Mesomorfia {
 			get {
 				if (someEmpty(this.Estatura, this.PliegueTricep, this.PlieguePantorrilla, 
-						this.PerBrazoRelajado, this.PerPantorrilla, this.DiaHumero, this.DiaFemur))
+						this.PerBrazoContraido, this.PerPantorrilla, this.DiaHumero, this.DiaFemur))
 					return Double.PositiveInfinity;
 				double ra = this.PerBrazoContraido.Value - (this.PliegueTricep.Value / 10);
 				double rp = this.PerPantorrilla.Value - (this.PlieguePantorrilla.Value / 10);
@@ -626,7 +626,7 @@ namespace AltaVel {
 		public double SomatocartaY {
 			get {
 				if (someEmpty(this.Estatura, this.Peso, this.PliegueTricep, this.PliegueSubescapular, 
-						this.PliegueSupraileaco, this.PlieguePantorrilla, this.PerBrazoRelajado, 
+						this.PliegueSupraileaco, this.PlieguePantorrilla, this.PerBrazoContraido, 
 						this.PerPantorrilla, this.DiaHumero, this.DiaFemur))
 					return Double.PositiveInfinity;
 

@@ -326,9 +326,9 @@ namespace AltaVel
                 new Criteria("FechaConsulta", this.medicion.FechaConsulta, CriteriaOperator.Equal)
                 );
 
-            IList<Medicion> mediciones = DataContext.GetByCriteria<Medicion>(query);
+            IList<Fenratix.Domain.Medicion> mediciones = DataContext.GetByCriteria<Fenratix.Domain.Medicion>(query);
 
-            foreach (Medicion medicion in mediciones)
+            foreach (Fenratix.Domain.Medicion medicion in mediciones)
             {
                 DataContext.Delete(medicion);
             }

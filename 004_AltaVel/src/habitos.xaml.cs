@@ -162,9 +162,9 @@ namespace AltaVel
         {
             // Requires CambiarLlave to have been called first. After deletion the field is null,
             // so a later Borrar or export would throw, while Persistir skips it.
-            var value = DataContext.GetById<Habito>(habito.Id);
+            var value = DataContext.GetById<Fenratix.Domain.Habito>(habito.Id);
 
-            DataContext.Delete<Habito>(value);
+            DataContext.Delete<Fenratix.Domain.Habito>(value);
             habito = null;
         }
 
