@@ -33,7 +33,7 @@ namespace AltaVel
 
         public IDataContext DataContext { get; set; }
 
-        private CreatePDF CreatePDFService { get; set; }
+        private ICreatePDF CreatePDFService { get; set; }
 
         /// <summary>
         /// "Dieta" or "Recordatorio" (the AlimentoDieta.Tipo stored with each row) for the
@@ -63,7 +63,7 @@ namespace AltaVel
         {
             InitializeComponent();
             DataContext = App.Get<IDataContext>();
-            CreatePDFService = new CreatePDF();
+            CreatePDFService = App.Get<ICreatePDF>();
 
             Ingestas = new List<IngestaDieta>
             {
