@@ -329,10 +329,13 @@ CREATE TABLE SignosVitales (
 );
 
 -- Catalogue foods (Origen other than "Usuario"), values per 100 g. The new-diet job reads food 70.
-INSERT INTO Alimentos (ID, NombreOriginal, NombreEspaniol, GrupoAlimenticio, Origen, HidratosCarbono, Lipidos, Proteinas, Agua, Ceniza, Fibra, Azucar, Calcio, Hierro, Magnesio, Fosforo, Potasio, Sodio, Zinc, VitaminaC, Colesterol, OtraUnidad, GramosUnidad, id_online) VALUES
-    (1, 'Apples, raw, with skin', 'Manzana con cáscara, cruda', 'FR', 'USDA', 13.81, 0.17, 0.26, 85.56, 0.19, 2.4, 10.39, 6, 0.12, 5, 11, 107, 1, 0.04, 4.6, 0, 'pieza', 182, 1),
-    (2, 'Bananas, raw', 'Plátano, crudo', 'FR', 'USDA', 22.84, 0.33, 1.09, 74.91, 0.82, 2.6, 12.23, 5, 0.26, 27, 22, 358, 1, 0.15, 8.7, 0, 'pieza', 118, 2),
-    (3, 'Broccoli, raw', 'Brócoli, crudo', 'VE', 'USDA', 6.64, 0.37, 2.82, 89.30, 0.87, 2.6, 1.7, 47, 0.73, 21, 66, 316, 33, 0.41, 89.2, 0, 'taza', 91, 3),
-    (4, 'Lentils, mature seeds, cooked, boiled', 'Lentejas, cocidas', 'LEG', 'USDA', 20.13, 0.38, 9.02, 69.64, 0.83, 7.9, 1.8, 19, 3.33, 36, 180, 369, 2, 1.27, 1.5, 0, 'taza', 198, 4),
-    (5, 'Milk, whole, 3.25% milkfat', 'Leche entera', 'LAC', 'USDA', 4.80, 3.25, 3.15, 88.13, 0.67, 0, 5.05, 113, 0.03, 10, 84, 132, 43, 0.37, 0, 10, 'taza', 244, 5),
-    (70, 'Rice, white, long-grain, regular, cooked', 'Arroz blanco, cocido', 'CETU', 'USDA', 28.17, 0.28, 2.69, 68.44, 0.41, 0.4, 0.05, 10, 0.2, 12, 43, 35, 1, 0.49, 0, 0, 'taza', 158, 70);
+-- GrupoAlimenticio uses the codes of the diet screen's equivalent bars; Equivalente is the grams of
+-- one exchange of that group (15 g carbohydrate for fruit and cereal, 4 g for vegetable, 20 g for
+-- legume, 12 g for milk); the diet screen offers only foods that have it.
+INSERT INTO Alimentos (ID, NombreOriginal, NombreEspaniol, GrupoAlimenticio, Origen, HidratosCarbono, Lipidos, Proteinas, Agua, Ceniza, Fibra, Azucar, Calcio, Hierro, Magnesio, Fosforo, Potasio, Sodio, Zinc, VitaminaC, Colesterol, OtraUnidad, GramosUnidad, Equivalente, id_online) VALUES
+    (1, 'Apples, raw, with skin', 'Manzana con cáscara, cruda', 'FR', 'USDA', 13.81, 0.17, 0.26, 85.56, 0.19, 2.4, 10.39, 6, 0.12, 5, 11, 107, 1, 0.04, 4.6, 0, 'pieza', 182, 109, 1),
+    (2, 'Bananas, raw', 'Plátano, crudo', 'FR', 'USDA', 22.84, 0.33, 1.09, 74.91, 0.82, 2.6, 12.23, 5, 0.26, 27, 22, 358, 1, 0.15, 8.7, 0, 'pieza', 118, 66, 2),
+    (3, 'Broccoli, raw', 'Brócoli, crudo', 'VE', 'USDA', 6.64, 0.37, 2.82, 89.30, 0.87, 2.6, 1.7, 47, 0.73, 21, 66, 316, 33, 0.41, 89.2, 0, 'taza', 91, 60, 3),
+    (4, 'Lentils, mature seeds, cooked, boiled', 'Lentejas, cocidas', 'LEG', 'USDA', 20.13, 0.38, 9.02, 69.64, 0.83, 7.9, 1.8, 19, 3.33, 36, 180, 369, 2, 1.27, 1.5, 0, 'taza', 198, 99, 4),
+    (5, 'Milk, whole, 3.25% milkfat', 'Leche entera', 'LEE', 'USDA', 4.80, 3.25, 3.15, 88.13, 0.67, 0, 5.05, 113, 0.03, 10, 84, 132, 43, 0.37, 0, 10, 'taza', 244, 250, 5),
+    (70, 'Rice, white, long-grain, regular, cooked', 'Arroz blanco, cocido', 'CETU', 'USDA', 28.17, 0.28, 2.69, 68.44, 0.41, 0.4, 0.05, 10, 0.2, 12, 43, 35, 1, 0.49, 0, 0, 'taza', 158, 53, 70);

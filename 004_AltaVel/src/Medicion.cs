@@ -1001,6 +1001,7 @@ namespace AltaVel {
 			set {
 				perBrazoContraido = value;
 				OnPropertyChanged("PerBrazoContraido");
+				DependentsChanged("Mesomorfia", "SomatocartaY", "SomatocartaTranslateY");
 			}
 		}
 
