@@ -28,7 +28,7 @@ CREATE TABLE Alimentos_en_dieta (
 CREATE TABLE Alimentos (
     ID INTEGER PRIMARY KEY,
     NombreOriginal TEXT,
-    NombreEspaniol TEXT,
+    NombreEspaniol TEXT COLLATE NOCASE,
     GrupoAlimenticio TEXT,
     Origen TEXT,
     HidratosCarbono REAL NOT NULL DEFAULT 0,
@@ -119,7 +119,7 @@ CREATE TABLE Alimentos (
 
 CREATE TABLE AlimentosEnDietaUsuario (
     id INTEGER PRIMARY KEY AUTOINCREMENT,
-    Nombre TEXT,
+    Nombre TEXT COLLATE NOCASE,
     Ingesta TEXT,
     Gramos REAL,
     IDalimento INTEGER
@@ -276,7 +276,7 @@ CREATE TABLE Mediciones (
 
 CREATE TABLE Pacientes (
     ID INTEGER PRIMARY KEY AUTOINCREMENT,
-    Nombre TEXT,
+    Nombre TEXT COLLATE NOCASE,
     Escolaridad TEXT,
     Sexo INTEGER,
     FechaDeNacimiento DATETIME,

@@ -126,13 +126,11 @@ namespace AltaVel
 
         /// <summary>
         /// Fills the food picker with the catalogue, read again each time a diet is opened so that
-        /// foods created since then are offered. Only foods with an equivalent are listed, because
-        /// AlimentosEnDietaCollection.cargar needs it to load the diet again.
+        /// foods created since then are offered.
         /// </summary>
         private void cargarCatalogo()
         {
             comboBoxAlimentos.ItemsSource = DataContext.GetAll<Alimento>()
-                .Where(alimento => alimento.Equivalente.HasValue)
                 .OrderBy(alimento => alimento.NombreEspaniol)
                 .ToList();
         }

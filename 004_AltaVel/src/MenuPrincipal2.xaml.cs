@@ -849,6 +849,7 @@ namespace AltaVel
         Teobromina = 0,
         OtraUnidad = "",
         GramosUnidad = null,
+        Equivalente = 0,
       };
 
       DataContext.Add<Alimento>(alimento);

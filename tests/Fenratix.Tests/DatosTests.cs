@@ -51,6 +51,8 @@ namespace Fenratix.Tests
             IList<Paciente> hallados = baseDeDatos.NuevoContexto().GetByCriteria<Paciente>(Consulta(new Criteria("Nombre", "María Fernanda López", CriteriaOperator.Equal)));
             Assert.Equal(paciente.ID, Assert.Single(hallados).ID);
             Assert.Equal(new DateTime(1985, 4, 12), hallados[0].FechaDeNacimiento);
+            // SQL Server Compact compares names without regard to case; the duplicate check relies on it.
+            Assert.Equal(paciente.ID, Assert.Single(baseDeDatos.NuevoContexto().GetByCriteria<Paciente>(Consulta(new Criteria("Nombre", "maría FERNANDA lópez", CriteriaOperator.Equal)))).ID);
         }
 
         /// <summary>
