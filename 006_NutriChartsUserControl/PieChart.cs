@@ -8,14 +8,15 @@ namespace NutriChartsUserControl
     /// <summary>
     /// Draws its <see cref="PieModel"/> items as a pie, each slice in its Brush with an angle
     /// proportional to its share of the total of all Values, clockwise from the top.
-    /// Nothing is drawn while the total is zero.
+    /// Slices that are not above zero or not finite are left out; nothing is drawn while the
+    /// total is zero.
     /// </summary>
     public class PieChart : ItemsChart
     {
         protected override void OnRender(DrawingContext drawingContext)
         {
             base.OnRender(drawingContext);
-            PieModel[] rebanadas = Items.OfType<PieModel>().Where(rebanada => rebanada.Value > 0).ToArray();
+            PieModel[] rebanadas = Items.OfType<PieModel>().Where(rebanada => rebanada.Value > 0 && !double.IsInfinity(rebanada.Value)).ToArray();
             double total = rebanadas.Sum(rebanada => rebanada.Value);
             double radio = Math.Min(ActualWidth, ActualHeight) / 2;
             if (total <= 0 || radio <= 0)

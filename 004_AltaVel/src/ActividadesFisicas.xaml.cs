@@ -46,6 +46,11 @@ namespace AltaVel
 
         public bool ActualizarFechaConsulta(DateTime fechaConsulta)
         {
+            if (fechaConsulta != actividadFisica.FechaConsulta && QueryHelper.ValidateIfExistAConsultInDateTime<Fenratix.Domain.ActividadFisica>(
+                nameof(Fenratix.Domain.ActividadFisica.FechaConsulta),
+                fechaConsulta,
+                nameof(Fenratix.Domain.ActividadFisica.Paciente) + "." + nameof(Fenratix.Domain.Paciente.ID),
+                actividadFisica.IDpaciente)) return false;
             var antFecha = actividadFisica.FechaConsulta;
             actividadFisica.FechaConsulta = fechaConsulta;
 

@@ -243,6 +243,8 @@ namespace AltaVel
         /// </summary>
         public bool ActualizarFechaConsulta(DateTime fechaConsulta)
         {
+            if (fechaConsulta != this.equivalentesRow.FechaConsulta && QueryHelper.ValidateIfExistAConsultInDateTime<Equivalente>("FechaConsulta", fechaConsulta, "Paciente.ID", this.equivalentesRow.Paciente.ID, false, false))
+                return false;
             DateTime fechaOld = this.equivalentesRow.FechaConsulta;
             try
             {

@@ -98,11 +98,13 @@ namespace AltaVel
         /// </summary>
         public bool ActualizarFechaConsulta(DateTime fechaConsulta)
         {
+            if (fechaConsulta != clinica.FechaConsulta && QueryHelper.ValidateIfExistAConsultInDateTime<Fenratix.Domain.Clinica>("FechaConsulta", fechaConsulta, "Paciente.ID", clinica.IDpaciente, false, false))
+                return false;
             DateTime fechaAnterior = clinica.FechaConsulta;
             clinica.FechaConsulta = fechaConsulta;
             try
             {
-                clinica.persistir();
+                Persistir();
             }
             catch {
                 clinica.FechaConsulta = fechaAnterior;

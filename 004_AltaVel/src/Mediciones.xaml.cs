@@ -205,10 +205,13 @@ namespace AltaVel
         }
 
         /// <summary>
-        /// Returns false if saving the new date fails. The old date is then restored, so the record
-        /// on screen keeps matching what is stored.
+        /// Returns false, changing nothing, when another measurement of the patient stands on the
+        /// new date. Returns false too if saving the new date fails; the old date is then restored,
+        /// so the record on screen keeps matching what is stored.
         /// </summary>
         public bool ActualizarFechaConsulta(DateTime fechaConsulta) {
+            if (fechaConsulta != this.medicion.FechaConsulta && QueryHelper.ValidateIfExistAConsultInDateTime<Fenratix.Domain.Medicion>("FechaConsulta", fechaConsulta, "Paciente.ID", this.medicion.IDpaciente, false, false))
+                return false;
             DateTime fechaPasada = this.medicion.FechaConsulta;
             this.medicion.FechaConsulta = fechaConsulta;
             try

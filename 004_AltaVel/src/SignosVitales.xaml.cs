@@ -61,6 +61,11 @@ namespace AltaVel
 
         public bool ActualizarFechaConsulta(DateTime fechaConsulta)
         {
+            if (fechaConsulta != signoVital.FechaConsulta && QueryHelper.ValidateIfExistAConsultInDateTime<Fenratix.Domain.SignoVital>(
+                nameof(Fenratix.Domain.SignoVital.FechaConsulta),
+                fechaConsulta,
+                nameof(Fenratix.Domain.SignoVital.Paciente) + "." + nameof(Fenratix.Domain.Paciente.ID),
+                signoVital.IDpaciente)) return false;
             var antFecha = signoVital.FechaConsulta;
             signoVital.FechaConsulta = fechaConsulta;
 

@@ -80,6 +80,8 @@ namespace AltaVel
         /// </summary>
         public bool ActualizarFechaConsulta(DateTime fechaConsulta)
         {
+            if (fechaConsulta != habito.FechaConsulta && QueryHelper.ValidateIfExistAConsultInDateTime<Fenratix.Domain.Habito>("FechaConsulta", fechaConsulta, "Paciente.ID", habito.IDpaciente))
+                return false;
             DateTime fechaOriginal = habito.FechaConsulta;
             habito.FechaConsulta = fechaConsulta;
             try

@@ -108,6 +108,7 @@ namespace AltaVel
         {
             // If saving fails, the old date is restored and false is returned, so the key in
             // memory matches the database.
+            if (fechaConsulta != laboratorio.FechaConsulta && QueryHelper.ValidateIfExistAConsultInDateTime<Fenratix.Domain.Laboratorio>("FechaConsulta", fechaConsulta, "Paciente.ID", laboratorio.IDpaciente)) return false;
             DateTime fechaOriginal = laboratorio.FechaConsulta;
             laboratorio.FechaConsulta = fechaConsulta;
             try
