@@ -46,6 +46,9 @@ namespace Fenratix.Tests
             Assert.Equal("ana", SecurityHelper.ToDecryted("YQBuAGEA"));
             Assert.Equal("contraseña ñ 123", SecurityHelper.ToDecryted(SecurityHelper.ToEncript("contraseña ñ 123")));
             Assert.StartsWith("Error al desencriptar", Assert.Throws<Exception>(() => SecurityHelper.ToDecryted("no es base64")).Message);
+            // Encript gives the same text a new ciphertext each time, so repeated blocks do not show.
+            string texto = new string('a', 32);
+            Assert.NotEqual(SecurityHelper.Encript(texto), SecurityHelper.Encript(texto));
         }
     }
 }

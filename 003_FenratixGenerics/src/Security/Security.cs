@@ -11,7 +11,8 @@ namespace Fenratix.Generics.Security
         private static string key = "ENCRYPTION_KEY_PLACEHOLDER"; //Llave para encriptar
 
         /// <summary>
-        /// Metodo para cifrar con TripleDES la informacion de los usuarios, usando como llave el hash md5 de la propiedad key
+        /// Metodo para cifrar con AES (modo CBC) la informacion de los usuarios, con una llave derivada de la propiedad key
+        /// por PBKDF2 con sal aleatoria; el resultado lleva la sal, el vector inicial y el texto cifrado.
         /// </summary>
         /// <param name="value"></param>
         /// <returns></returns>
@@ -21,23 +22,28 @@ namespace Fenratix.Generics.Security
             {
                 byte[] keyArray;
                 byte[] Arreglo_a_Cifrar = UTF8Encoding.UTF8.GetBytes(value);
-                //If hashing use get hashcode regards to your key
-                MD5CryptoServiceProvider hashmd5 = new MD5CryptoServiceProvider();
-                keyArray = hashmd5.ComputeHash(UTF8Encoding.UTF8.GetBytes(key));
-
-                hashmd5.Clear(); //Always release the resources and flush data of the Cryptographic service provide. Best Practice
+                //sal aleatoria para derivar la llave, distinta en cada cifrado
+                byte[] sal = new byte[16];
+                using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
+                    rng.GetBytes(sal);
+                using (Rfc2898DeriveBytes pbkdf2 = new Rfc2898DeriveBytes(key, sal, 10000))
+                    keyArray = pbkdf2.GetBytes(32);
 
                 //set the secret key for the cryptographically application
-                TripleDESCryptoServiceProvider tdes = new TripleDESCryptoServiceProvider();
-                tdes.Key = keyArray;
-                tdes.Mode = CipherMode.ECB;
-                tdes.Padding = PaddingMode.PKCS7;
+                Aes aes = Aes.Create();
+                aes.Key = keyArray;
+                aes.Mode = CipherMode.CBC;
+                aes.Padding = PaddingMode.PKCS7;
+                aes.GenerateIV();
 
-
-                ICryptoTransform cTransform = tdes.CreateEncryptor();
+                ICryptoTransform cTransform = aes.CreateEncryptor();
                 //arreglo de bytes donde se guardoará la cadena cifrada.
-                byte[] ArrayResultado = cTransform.TransformFinalBlock(Arreglo_a_Cifrar, 0, Arreglo_a_Cifrar.Length);
-                tdes.Clear();
+                byte[] Cifrado = cTransform.TransformFinalBlock(Arreglo_a_Cifrar, 0, Arreglo_a_Cifrar.Length);
+                byte[] ArrayResultado = new byte[sal.Length + aes.IV.Length + Cifrado.Length];
+                sal.CopyTo(ArrayResultado, 0);
+                aes.IV.CopyTo(ArrayResultado, sal.Length);
+                Cifrado.CopyTo(ArrayResultado, sal.Length + aes.IV.Length);
+                aes.Clear();
                 //se regresa el resultado en forma de una cadena.
                 value = Convert.ToBase64String(ArrayResultado, 0, ArrayResultado.Length);
             }
