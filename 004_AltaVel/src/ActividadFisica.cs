@@ -260,12 +260,13 @@ namespace AltaVel
         }
 
         /// <summary>
-        /// Copies the values of an existing row. This constructor does not keep the row itself in
-        /// actividadFisicaRow.
+        /// Copies the values of an existing row and keeps the row in actividadFisicaRow, so
+        /// persistir saves into it.
         /// </summary>
         public ActividadFisica(ID.ActividadFisica actividadFisicaRow)
         {
             DataContext = App.Get<IDataContext>();
+            this.actividadFisicaRow = actividadFisicaRow;
 
             IDpaciente = actividadFisicaRow.Paciente.ID;
             FechaConsulta = actividadFisicaRow.FechaConsulta;

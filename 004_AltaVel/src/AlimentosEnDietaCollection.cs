@@ -34,10 +34,10 @@ namespace AltaVel
         /// </summary>
         private void refrescarGraficas(object o, PropertyChangedEventArgs e)
         {
-            // instanciaDietaGramaje is null when the parameterless constructor was used, so items
-            // added then would fail here on their first change.
+            // instanciaDietaGramaje is null when the parameterless constructor was used; there is
+            // then no diet screen whose totals need refreshing.
             if (e.PropertyName != "Equivalentes")
-                instanciaDietaGramaje.actualizarSumatorias();
+                instanciaDietaGramaje?.actualizarSumatorias();
 
         }
 

@@ -64,7 +64,7 @@ namespace AltaVel
                 string connectionString = @"Data Source='" + execPath + "\\FenratixDB2.sdf';Password=DATABASE_PASSWORD_PLACEHOLDER";
                 if (File.Exists(execPath + "\\FenratixDB2.sdf") == false)
                 {
-                    throw new Exception("El archivo database no existe. Path: " + connectionString);
+                    throw new Exception("El archivo database no existe. Path: " + execPath + "\\FenratixDB2.sdf");
                 }
 
                 Fenratix.Data.SqlCe.SqlCeContext dataContext = new Fenratix.Data.SqlCe.SqlCeContext(DataContextBuilder.BuildNHibernateSessionFactory(connectionString));

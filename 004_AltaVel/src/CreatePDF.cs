@@ -202,20 +202,18 @@ namespace AltaVel
             titleGastoEnergetico.SpacingAfter = whiteSpace;
             document.Add(titleGastoEnergetico);
 
-            // The dictionary only carries cells in pairs to fill a five-column table. Keys are not
-            // row labels here. Its 16 cells fill three full rows of five, plus one more cell. Keys
-            // must be distinct, because Dictionary.Add throws ArgumentException on a duplicate.
-            // This includes the numeric keys, so two equal FAO or Harris values used as keys would
-            // make the report fail.
-            IDictionary<string, string> gasto = new Dictionary<string, string>();
-            gasto.Add("Autor", "Basal");
-            gasto.Add("Efecto   termogénico  de los alimentos (10%)", "Por actividad física");
-            gasto.Add("Total", "FAO/WHO/ONU");
-            gasto.Add(medicion.FAOBasal.ToString(), medicion.FAOTermogenico.ToString());
-            gasto.Add(medicion.FAOFisica.ToString(), medicion.FAOTotal.ToString());
-            gasto.Add("Harris­Benedict", medicion.HarrisBasal.ToString());
-            gasto.Add(medicion.HarrisTermogenico.ToString(), medicion.HarrisFisica.ToString());
-            gasto.Add(medicion.HarrisTotal.ToString(), "");
+            // The list only carries cells in pairs to fill a five-column table. Keys are not row
+            // labels here. Its 16 cells fill three full rows of five, plus one more cell. It is a list,
+            // not a dictionary, because two of the values used as keys may be equal, e.g. both 0.
+            var gasto = new List<KeyValuePair<string, string>>();
+            gasto.Add(new KeyValuePair<string, string>("Autor", "Basal"));
+            gasto.Add(new KeyValuePair<string, string>("Efecto   termogénico  de los alimentos (10%)", "Por actividad física"));
+            gasto.Add(new KeyValuePair<string, string>("Total", "FAO/WHO/ONU"));
+            gasto.Add(new KeyValuePair<string, string>(medicion.FAOBasal.ToString(), medicion.FAOTermogenico.ToString()));
+            gasto.Add(new KeyValuePair<string, string>(medicion.FAOFisica.ToString(), medicion.FAOTotal.ToString()));
+            gasto.Add(new KeyValuePair<string, string>("Harris­Benedict", medicion.HarrisBasal.ToString()));
+            gasto.Add(new KeyValuePair<string, string>(medicion.HarrisTermogenico.ToString(), medicion.HarrisFisica.ToString()));
+            gasto.Add(new KeyValuePair<string, string>(medicion.HarrisTotal.ToString(), ""));
 
             // The cells are built with different padding from the other tables so that the
             // five-column layout fits.

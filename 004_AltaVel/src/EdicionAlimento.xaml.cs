@@ -88,8 +88,8 @@ namespace AltaVel
             }
             else
             {
-                // Saving here assumes alimento is already set.
-                alimento.persistir();
+                // Nothing is saved when no food is loaded, as after Borrar.
+                PersistirAlimento();
             }
         }
     }

@@ -132,69 +132,68 @@ namespace AltaVel
         public int FqGrasa { get { return _fqGrasa; } set { _fqGrasa = value; OnPropertyChanged("FqGrasa"); } }
 
         /// <summary>
-        /// The setter keeps Pregunta01 in step as 1 or 0 for XML. Setting Pregunta01 directly, as
-        /// XML reading does, leaves Pregunta1 unchanged. The other nine questions follow the same
-        /// pattern.
+        /// Pregunta01 is the same answer as 1 or 0 for XML, so setting it, as XML reading does, sets
+        /// Pregunta1 too. The other nine questions follow the same pattern.
         /// </summary>
         [XmlIgnore]
         public bool Pregunta1 { get { return _pregunta1; } set { _pregunta1 = value; Pregunta01 = value ? 1 : 0; OnPropertyChanged("Pregunta1"); } }
 
         [XmlElement(ElementName = "pcA1")]
-        public int Pregunta01 { get; set; }
+        public int Pregunta01 { get { return _pregunta1 ? 1 : 0; } set { _pregunta1 = value == 1; } }
 
         [XmlIgnore]
         public bool Pregunta2 { get { return _pregunta2; } set { _pregunta2 = value; Pregunta02 = value ? 1 : 0; OnPropertyChanged("Pregunta2"); } }
 
         [XmlElement(ElementName = "pcA2")]
-        public int Pregunta02 { get; set; }
+        public int Pregunta02 { get { return _pregunta2 ? 1 : 0; } set { _pregunta2 = value == 1; } }
 
         [XmlIgnore]
         public bool Pregunta3 { get { return _pregunta3; } set { _pregunta3 = value; Pregunta03 = value ? 1 : 0; OnPropertyChanged("Pregunta3"); } }
 
         [XmlElement("pcA3")]
-        public int Pregunta03 { get; set; }
+        public int Pregunta03 { get { return _pregunta3 ? 1 : 0; } set { _pregunta3 = value == 1; } }
 
         [XmlIgnore]
         public bool Pregunta4 { get { return _pregunta4; } set { _pregunta4 = value; Pregunta04 = value ? 1 : 0; OnPropertyChanged("Pregunta4"); } }
 
         [XmlElement("pcA4")]
-        public int Pregunta04 { get; set; }
+        public int Pregunta04 { get { return _pregunta4 ? 1 : 0; } set { _pregunta4 = value == 1; } }
 
         [XmlIgnore]
         public bool Pregunta5 { get { return _pregunta5; } set { _pregunta5 = value; Pregunta05 = value ? 1 : 0; OnPropertyChanged("Pregunta5"); } }
 
         [XmlElement("pcA5")]
-        public int Pregunta05 { get; set; }
+        public int Pregunta05 { get { return _pregunta5 ? 1 : 0; } set { _pregunta5 = value == 1; } }
 
         [XmlIgnore]
         public bool Pregunta6 { get { return _pregunta6; } set { _pregunta6 = value; Pregunta06 = value ? 1 : 0; OnPropertyChanged("Pregunta6"); } }
 
         [XmlElement("pcA6")]
-        public int Pregunta06 { get; set; }
+        public int Pregunta06 { get { return _pregunta6 ? 1 : 0; } set { _pregunta6 = value == 1; } }
 
         [XmlIgnore]
         public bool Pregunta7 { get { return _pregunta7; } set { _pregunta7 = value; Pregunta07 = value ? 1 : 0; OnPropertyChanged("Pregunta7"); } }
 
         [XmlElement("pcA7")]
-        public int Pregunta07 { get; set; }
+        public int Pregunta07 { get { return _pregunta7 ? 1 : 0; } set { _pregunta7 = value == 1; } }
 
         [XmlIgnore]
         public bool Pregunta8 { get { return _pregunta8; } set { _pregunta8 = value; Pregunta08 = value ? 1 : 0; OnPropertyChanged("Pregunta8"); } }
 
         [XmlElement("pcA8")]
-        public int Pregunta08 { get; set; }
+        public int Pregunta08 { get { return _pregunta8 ? 1 : 0; } set { _pregunta8 = value == 1; } }
 
         [XmlIgnore]
         public bool Pregunta9 { get { return _pregunta9; } set { _pregunta9 = value; Pregunta09 = value ? 1 : 0; OnPropertyChanged("Pregunta9"); } }
 
         [XmlElement("pcA9")]
-        public int Pregunta09 { get; set; }
+        public int Pregunta09 { get { return _pregunta9 ? 1 : 0; } set { _pregunta9 = value == 1; } }
 
         [XmlIgnore]
         public bool Pregunta10 { get { return _pregunta10; } set { _pregunta10 = value; Pregunta010 = value ? 1 : 0; OnPropertyChanged("Pregunta10"); } }
 
         [XmlElement("pcA10")]
-        public int Pregunta010 { get; set; }
+        public int Pregunta010 { get { return _pregunta10 ? 1 : 0; } set { _pregunta10 = value == 1; } }
 
         /// <summary>
         /// Not written to XML. It is filled only by MappHabitos.
@@ -215,6 +214,7 @@ namespace AltaVel
         public Habito(Fenratix.Domain.Habito habitoRow)
         {
             DataContext = App.Get<IDataContext>();
+            this.habitoRow = habitoRow;
             MappHabitos(habitoRow);
         }
 

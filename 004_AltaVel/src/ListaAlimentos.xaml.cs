@@ -122,8 +122,8 @@ namespace AltaVel
         //Función que lleva acabó el filtro de búsqueda cada vez que el texto cambia
         private void textBuscarAlimento_TextChanged(object sender, TextChangedEventArgs e)
         {
-            // Spaces and punctuation are stripped from the search text but not from the names, so
-            // "pan dulce" becomes "PANDULCE" and will not match a name that contains a space.
+            // Spaces and punctuation are stripped from both the search text and the names, so
+            // "pan dulce" becomes "PANDULCE" and matches "Pan dulce".
             string buscado = textBuscarAlimento.Text;
 
             //Remover caracteres extraños
@@ -134,7 +134,7 @@ namespace AltaVel
             buscado = buscado.ToUpper();
 
             //Función anónima para eliminar los elementos que no son parte de la búsqueda
-            alimentosListCollectionView.Filter = alimento => ((AlimentoUsuario)alimento).Nombre.ToUpper().Contains(buscado);
+            alimentosListCollectionView.Filter = alimento => regexToRemoveExtraChars.Replace(((AlimentoUsuario)alimento).Nombre, "").ToUpper().Contains(buscado);
 
         }
 

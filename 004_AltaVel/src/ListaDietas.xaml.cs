@@ -120,8 +120,8 @@ namespace AltaVel
         //Función que lleva acabó el filtro de búsqueda cada vez que el texto cambia
         private void textBuscarDieta_TextChanged(object sender, TextChangedEventArgs e)
         {
-            // Characters other than letters and digits are removed before matching, so a search
-            // that contains spaces will not match names that contain them.
+            // Characters other than letters and digits are removed from the search and the names
+            // before matching, so a search that contains spaces matches names that contain them.
             string buscado = textBuscarDieta.Text;
 
             //Remover caracteres extraños
@@ -131,7 +131,7 @@ namespace AltaVel
             buscado = buscado.ToUpper();
 
             //Función anónima para eliminar los elementos que no son parte de la búsqueda
-            dietasListCollectionView.Filter = dieta => ((DietaUsuario)dieta).Nombre.ToUpper().Contains(buscado);
+            dietasListCollectionView.Filter = dieta => regexToRemoveExtraChars.Replace(((DietaUsuario)dieta).Nombre, "").ToUpper().Contains(buscado);
 
         }
 

@@ -1262,6 +1262,7 @@ namespace AltaVel {
 
 		public Medicion(Fenratix.Domain.Medicion medicionRow) {
 			DataContext = App.Get<IDataContext>();
+			this.medicionRow = medicionRow;
 			createMediciones(medicionRow);
 		}
 

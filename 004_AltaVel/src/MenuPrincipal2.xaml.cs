@@ -611,9 +611,8 @@ namespace AltaVel
       string nombre = promptPaciente.textBoxNombre.Text;
       bool sexo = promptPaciente.radioMasculino.IsChecked.Value;
       var calendarioFechaNacimiento = promptPaciente.calendario.SelectedDate;
-      // .Value throws InvalidOperationException when no date was selected in the calendar, and it
-      // does so before validation runs.
-      DateTime fechaNacimiento = calendarioFechaNacimiento.Value;
+      // With no date selected in the calendar, today stands in, which validation rejects.
+      DateTime fechaNacimiento = calendarioFechaNacimiento ?? DateTime.Today;
 
       Query query = new Query();
       query.Criteria.Add( new Criteria("Nombre", nombre, CriteriaOperator.Equals));

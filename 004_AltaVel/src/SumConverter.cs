@@ -22,10 +22,11 @@ namespace AltaVel
         public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             int total = 0;
-            // Each value is cast to int, so a null or non-int binding value throws during binding.
-            foreach (int val in values)
+            // A null or unset binding value, such as a source not yet resolved, adds nothing.
+            foreach (object val in values)
             {
-                total += val;
+                if (val is int)
+                    total += (int)val;
             }
             total *= multiplicador;
             return total;

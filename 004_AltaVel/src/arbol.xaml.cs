@@ -101,6 +101,7 @@ namespace AltaVel
             Query query = new Query();
             Criteria equalCriteria = new Criteria("Paciente.ID", idPaciente, CriteriaOperator.Equal);
             query.Criteria.Add(equalCriteria);
+            query.Criteria.Add(new Criteria("Tipo", "Dieta"));
             IList<AlimentoDieta> list = DataContext.GetByCriteria<AlimentoDieta>(query);
 
             // Many AlimentoDieta rows can share a day. Grouping by Dia yields one entry per
@@ -126,6 +127,7 @@ namespace AltaVel
             Query query = new Query();
             Criteria equalCriteria = new Criteria("Paciente.ID", idPaciente, CriteriaOperator.Equal);
             query.Criteria.Add(equalCriteria);
+            query.Criteria.Add(new Criteria("Tipo", "Recordatorio"));
             IList<AlimentoDieta> list = DataContext.GetByCriteria<AlimentoDieta>(query);
 
             IEnumerable<IGrouping<DateTime, DateTime>> groupBy =

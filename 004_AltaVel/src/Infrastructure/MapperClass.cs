@@ -196,7 +196,7 @@ namespace AltaVel.Infrastructure
                     break;
             }
 
-            // The whole string is reversed character by character, not field by field.
+            // The fields are reversed, so a count of 12 stays 12.
             return this.Reverse(stringBuilder.ToString());
         }
 
@@ -239,9 +239,9 @@ namespace AltaVel.Infrastructure
 
         private string Reverse(string s)
         {
-            char[] charArray = s.ToCharArray();
-            Array.Reverse(charArray);
-            return new string(charArray);
+            string[] campos = s.Split('|');
+            Array.Reverse(campos);
+            return string.Join("|", campos);
         }
     }
 }

@@ -105,10 +105,10 @@ namespace AltaVel.Infrastructure
         }  
 
         /// <summary>
-        /// Each dictionary entry becomes two cells, key then value. Tables built from this need an
-        /// even column count for pairs to stay on one row.
+        /// Each entry becomes two cells, key then value. Tables built from this need an even column
+        /// count for pairs to stay on one row.
         /// </summary>
-        public static IList<PdfPCell> CreateCells(IDictionary<string, string> cellValues, bool borders = true, float padding = 2f, float fontSize = 0, AlignmentX aligmentKeyX = AlignmentX.Center, AlignmentX aligmentValueX = AlignmentX.Center)
+        public static IList<PdfPCell> CreateCells(IEnumerable<KeyValuePair<string, string>> cellValues, bool borders = true, float padding = 2f, float fontSize = 0, AlignmentX aligmentKeyX = AlignmentX.Center, AlignmentX aligmentValueX = AlignmentX.Center)
         {
             IList<PdfPCell> pdfCells = new List<PdfPCell>();
 
