@@ -104,6 +104,7 @@ namespace AltaVel
             {
                 hidratosCarbono = value;
                 OnPropertyChanged("HidratosCarbono");
+                OnPropertyChanged("Macronutrientes");
             }
         }
         
@@ -114,6 +115,7 @@ namespace AltaVel
             {
                 lipidos = value;
                 OnPropertyChanged("Lipidos");
+                OnPropertyChanged("Macronutrientes");
             }
         }
 
@@ -124,6 +126,7 @@ namespace AltaVel
             {
                 proteinas = value;
                 OnPropertyChanged("Proteinas");
+                OnPropertyChanged("Macronutrientes");
             }
         }
         

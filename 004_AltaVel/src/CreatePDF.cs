@@ -1421,7 +1421,7 @@ namespace AltaVel
             #endregion
 
             #region Pregunta
-            var titlePregunta = new Paragraph(new Chunk("Frecuencia de consumo por grupo de alimento", new Font(Font.FontFamily.TIMES_ROMAN, 16, Font.BOLD, new BaseColor(67, 158, 177))));
+            var titlePregunta = new Paragraph(new Chunk("Cuestionario", new Font(Font.FontFamily.TIMES_ROMAN, 16, Font.BOLD, new BaseColor(67, 158, 177))));
             titlePregunta.Alignment = Element.ALIGN_LEFT;
             titlePregunta.SpacingBefore = whiteSpace;
             titlePregunta.SpacingAfter = whiteSpace;

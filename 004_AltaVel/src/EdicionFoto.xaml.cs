@@ -411,6 +411,8 @@ namespace AltaVel
                     cuadro.Margin = new Thickness(0, 0, right, bottom);
                     cuadro.Height = ((startHeight - diff.Y) < 20 ? 20 : ((startHeight - diff.Y) > heightMaximo ? heightMaximo : startHeight - diff.Y));
                     cuadro.Width = cuadro.Height;
+                    // The layout is brought up to date so that crop reads the new actual size.
+                    cuadro.UpdateLayout();
                     crop();
                 }
             }

@@ -1015,7 +1015,7 @@ namespace AltaVel
                         myquiv.Seccion = "equivalentes";
                         var programDataXml = SerializeXMLService.CreateXML(myquiv, ns);
                         dataObject.Append(DeleteDeclaration(programDataXml).InnerXml.ToString().Replace(
-                            " d2p1:nil=/\"true/\" xmlns:d2p1=/\"http://www.w3.org/2001/XMLSchema-instance/\" ", "" // ELIMINAMOS ESTA CADENA PORQUE YA LA HARIA EN EL XSL
+                            " d2p1:nil=\"true\" xmlns:d2p1=\"http://www.w3.org/2001/XMLSchema-instance\" ", "" // ELIMINAMOS ESTA CADENA PORQUE YA LA HARIA EN EL XSL
                             ));
                     }
                     #endregion
@@ -1030,7 +1030,7 @@ namespace AltaVel
                         var newXml = XmlSerializationHelper.RemoveEmptyValues(withoutNil);
                         programDataXml = SaveInFormat.ToXmlDocument(newXml);
                         dataObject.Append(DeleteDeclaration(programDataXml).InnerXml.ToString().Replace(
-                            " d2p1:nil=/\"true/\" xmlns:d2p1=/\"http://www.w3.org/2001/XMLSchema-instance/\" ", "" // ELIMINAMOS ESTA CADENA PORQUE YA LA HARIA EN EL XSL
+                            " d2p1:nil=\"true\" xmlns:d2p1=\"http://www.w3.org/2001/XMLSchema-instance\" ", "" // ELIMINAMOS ESTA CADENA PORQUE YA LA HARIA EN EL XSL
                             ));
                     }
                     #endregion
@@ -1084,7 +1084,7 @@ namespace AltaVel
                         programDataXml = AddClinicalCheckBox(programDataXml, clinicalSsn.ToString());
 
                         dataObject.Append(DeleteDeclaration(programDataXml).InnerXml.ToString().Replace(
-                            " d2p1:nil=/\"true/\" xmlns:d2p1=/\"http://www.w3.org/2001/XMLSchema-instance/\" ", "" // ELIMINAMOS ESTA CADENA PORQUE YA LA HARIA EN EL XSL
+                            " d2p1:nil=\"true\" xmlns:d2p1=\"http://www.w3.org/2001/XMLSchema-instance\" ", "" // ELIMINAMOS ESTA CADENA PORQUE YA LA HARIA EN EL XSL
                             ));
                     }
                     #endregion
@@ -1101,7 +1101,7 @@ namespace AltaVel
                          var newXml = XmlSerializationHelper.RemoveNotCheckQuestions(withoutNil);
                          programDataXml = SaveInFormat.ToXmlDocument(newXml);
                          dataObject.Append(DeleteDeclaration(programDataXml).InnerXml.ToString().Replace(
-                             " d2p1:nil=/\"true/\" xmlns:d2p1=/\"http://www.w3.org/2001/XMLSchema-instance/\" ", "" // ELIMINAMOS ESTA CADENA PORQUE YA LA HARIA EN EL XSL
+                             " d2p1:nil=\"true\" xmlns:d2p1=\"http://www.w3.org/2001/XMLSchema-instance\" ", "" // ELIMINAMOS ESTA CADENA PORQUE YA LA HARIA EN EL XSL
                              ));
                     }
                     #endregion
@@ -1114,7 +1114,7 @@ namespace AltaVel
                         var deporteObject = new AltaVel.ActividadFisica(deporte) { Seccion = "deporte" };
                         var programDataXml = SerializeXMLService.CreateXML(deporteObject, ns);
                         dataObject.Append(DeleteDeclaration(programDataXml).InnerXml.ToString().Replace(
-                            " d2p1:nil=/\"true/\" xmlns:d2p1=/\"http://www.w3.org/2001/XMLSchema-instance/\" ", "" // ELIMINAMOS ESTA CADENA PORQUE YA LA HARIA EN EL XSL
+                            " d2p1:nil=\"true\" xmlns:d2p1=\"http://www.w3.org/2001/XMLSchema-instance\" ", "" // ELIMINAMOS ESTA CADENA PORQUE YA LA HARIA EN EL XSL
                             ));
                     }
                     #endregion
@@ -1125,7 +1125,7 @@ namespace AltaVel
                         var medicionObj = new AltaVel.Medicion(medicion) { Seccion = "mediciones" };
                         var programDataXml = SerializeXMLService.CreateXML(medicionObj, ns);
                         dataObject.Append(DeleteDeclaration(programDataXml).InnerXml.ToString().Replace(
-                            " d2p1:nil=/\"true/\" xmlns:d2p1=/\"http://www.w3.org/2001/XMLSchema-instance/\" ", "" // ELIMINAMOS ESTA CADENA PORQUE YA LA HARIA EN EL XSL
+                            " d2p1:nil=\"true\" xmlns:d2p1=\"http://www.w3.org/2001/XMLSchema-instance\" ", "" // ELIMINAMOS ESTA CADENA PORQUE YA LA HARIA EN EL XSL
                             ));
                     }
                     #endregion

@@ -485,15 +485,15 @@ namespace AltaVel
         public double Width { get; set; }
         public string Prefijo { get; set; }
         /// <summary>
-        /// With a prefix, the header is lowercased after it: "Presión" + "Sistólica (mmHg)" gives
-        /// "Presión sistólica (mmHg)"; without one, the header is shown as is.
+        /// With a prefix, the header's first letter is lowercased after it: "Presión" + "Sistólica
+        /// (mmHg)" gives "Presión sistólica (mmHg)"; without one, the header is shown as is.
         /// </summary>
         public string DisplayCombo
         {
             get
             {
                 var pre = Prefijo == null ? "" : Prefijo + " ";
-                var primeraletra = Prefijo == null ? Header : Header.ToLower();
+                var primeraletra = Prefijo == null ? Header : Header.Substring(0, 1).ToLower() + Header.Substring(1);
                 return pre + primeraletra;
             }
         }

@@ -479,10 +479,11 @@ namespace AltaVel
         /// </summary>
         public void MappLaboratorio(Fenratix.Domain.Laboratorio laboratorioRow)
         {
-            this.IDpaciente = laboratorioRow.Paciente.ID;
-            // Id and Paciente raise no change notification, unlike the other mapped values.
-            this.Id = laboratorioRow.Id;
+            // Paciente is assigned first, so the "Paciente" notice raised by IDpaciente finds
+            // the new patient. Id and Paciente raise no change notification of their own.
             this.Paciente = laboratorioRow.Paciente;
+            this.IDpaciente = laboratorioRow.Paciente.ID;
+            this.Id = laboratorioRow.Id;
             this.FechaConsulta = laboratorioRow.FechaConsulta;
 
             this.Sodio = laboratorioRow.Sodio;

@@ -398,8 +398,8 @@ namespace AltaVel {
 					Medicion.pastelComponentes.update("Muscular", 0);
 					matiegka = -2;
 				}
-
-				Medicion.pastelComponentes.update("Muscular", matiegka);
+				else
+					Medicion.pastelComponentes.update("Muscular", matiegka);
 
 				return matiegka;
 			}

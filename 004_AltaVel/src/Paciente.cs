@@ -705,7 +705,7 @@ namespace AltaVel
                 // Stored as BMP, which is a lossless encoding.
                 encoder.Save(stream);
 
-                FotoBytes = stream.GetBuffer();
+                FotoBytes = stream.ToArray();
             }
         }
 

@@ -15,11 +15,11 @@ namespace AltaVel.GeneralControls
     {
         # region Eventos Personalizados
 
-        public static readonly RoutedEvent AceptarEvent = EventManager.RegisterRoutedEvent("AceptarSeleccionarUsuario", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(PromptUserLogin));
+        public static readonly RoutedEvent AceptarEvent = EventManager.RegisterRoutedEvent("AceptarSeleccionarUsuario", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(PromptPacientesList));
         public event RoutedEventHandler AceptarSeleccionarUsuario        {            add { AddHandler(AceptarEvent, value); }            remove { RemoveHandler(AceptarEvent, value); }        }
 
 
-        public static readonly RoutedEvent CancelarEvent = EventManager.RegisterRoutedEvent("CancelarSeleccionarPaciente", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(PromptUserLogin));
+        public static readonly RoutedEvent CancelarEvent = EventManager.RegisterRoutedEvent("CancelarSeleccionarPaciente", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(PromptPacientesList));
         public event RoutedEventHandler CancelarSeleccionarPaciente        {            add { AddHandler(CancelarEvent, value); }            remove { RemoveHandler(CancelarEvent, value); }        }
 
         #endregion

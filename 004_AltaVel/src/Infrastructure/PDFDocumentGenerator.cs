@@ -133,9 +133,8 @@ namespace AltaVel.Infrastructure
 
                 key.Padding = padding;
                 value.Padding = padding;
-                // Both cells end up centred here, whatever the alignment arguments were.
-                key.HorizontalAlignment = 1;
-                value.HorizontalAlignment = 1;
+                key.HorizontalAlignment = (int)aligmentKeyX;
+                value.HorizontalAlignment = (int)aligmentValueX;
                 pdfCells.Add(key);
                 pdfCells.Add(value);
             }

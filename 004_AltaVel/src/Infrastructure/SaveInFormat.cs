@@ -95,10 +95,8 @@ namespace AltaVel.Infrastructure
 
             dietaModel.FechaConsulta = fechaConsulta;
             dietaModel.IDpaciente = pacienteID;
-            dietaModel.SectionName = Tipo;                   
+            dietaModel.SectionName = Tipo.ToLower().Equals("recordatorio") ? "rec24" : "dietas";
 
-            // SectionName is only rewritten inside the loop. With an empty list it keeps the raw
-            // Tipo value instead of "rec24"/"dietas".
             foreach (var alimento in alimentos)
             {
                 // The comparison ignores case, so "Recordatorio" and "recordatorio" both map to
@@ -410,14 +408,13 @@ namespace AltaVel.Infrastructure
                 count++;
                 saveName.Append(nom);
 
-                // The loop stops after the second word before adding its separator. The Append
-                // after the loop supplies that underscore.
-                if (count == 2)
+                // The loop stops after the second word, or the last one, before adding its
+                // separator. The Append after the loop supplies that underscore.
+                if (count == 2 || count == splitName.Length)
                 {
                     break;
                 }
 
-                // A one-word name gets "_" here and again after the loop, giving "Ana__dieta_...".
                 saveName.Append("_");
             }
 
