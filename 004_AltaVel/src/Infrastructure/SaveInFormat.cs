@@ -95,21 +95,11 @@ namespace AltaVel.Infrastructure
 
             dietaModel.FechaConsulta = fechaConsulta;
             dietaModel.IDpaciente = pacienteID;
+            // The comparison ignores case, so "Recordatorio" and "recordatorio" both map to "rec24".
             dietaModel.SectionName = Tipo.ToLower().Equals("recordatorio") ? "rec24" : "dietas";
 
             foreach (var alimento in alimentos)
             {
-                // The comparison ignores case, so "Recordatorio" and "recordatorio" both map to
-                // "rec24".
-                if (Tipo.ToLower().Equals("recordatorio"))
-                {
-                    dietaModel.SectionName = "rec24";
-                }
-                else
-                {
-                    dietaModel.SectionName = "dietas";                    
-                }
-
                 switch (alimento.Ingesta)
                 {
                     case "AlDespertar":
