@@ -20,7 +20,7 @@ namespace Fenratix.Data.Mappers
 				.Database(MsSqlCeConfiguration.MsSqlCe40
 					.Dialect<NHibernate.Dialect.MsSqlCe40Dialect>()
 					.ConnectionString(fileNameConnection)
-					.Driver<YourSqlServerCeDriver>()
+					.Driver<ImageSqlServerCeDriver>()
 					)
 				.Mappings(m => m.FluentMappings.AddFromAssemblyOf<AlimentoMapper>())
 				.ExposeConfiguration(x => x.SetProperty("connection.release_mode", "on_close"))					
@@ -34,7 +34,7 @@ namespace Fenratix.Data.Mappers
 				.Database(MsSqlCeConfiguration.MsSqlCe40
 					.Dialect<NHibernate.Dialect.MsSqlCe40Dialect>()
 					.ConnectionString(fileNameConnection)
-					.Driver<YourSqlServerCeDriver>()
+					.Driver<ImageSqlServerCeDriver>()
 					)
 				.Mappings(m => m.FluentMappings.AddFromAssemblyOf<AlimentoMapper>())
 				.ExposeConfiguration(x => x.SetProperty("current_session_context_class", "thread_static"))

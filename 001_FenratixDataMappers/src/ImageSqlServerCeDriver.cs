@@ -8,7 +8,7 @@ namespace Fenratix.Data.Mappers
     /// <summary>
     /// A SQL Server CE driver that sends binary parameters as Image columns.
     /// </summary>
-    public class YourSqlServerCeDriver : SqlServerCeDriver
+    public class ImageSqlServerCeDriver : SqlServerCeDriver
     {
         protected override void InitializeParameter(DbParameter dbParam, string name, SqlType sqlType)
         {
