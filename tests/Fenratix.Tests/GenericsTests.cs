@@ -42,10 +42,10 @@ namespace Fenratix.Tests
         [Fact]
         public void SecurityCodificaEnBase64DeUnicode()
         {
-            Assert.Equal("YQBuAGEA", SecurityHelper.ToEncript("ana"));
-            Assert.Equal("ana", SecurityHelper.ToDecryted("YQBuAGEA"));
-            Assert.Equal("contraseña ñ 123", SecurityHelper.ToDecryted(SecurityHelper.ToEncript("contraseña ñ 123")));
-            Assert.StartsWith("Error al desencriptar", Assert.Throws<Exception>(() => SecurityHelper.ToDecryted("no es base64")).Message);
+            Assert.Equal("YQBuAGEA", SecurityHelper.ToBase64("ana"));
+            Assert.Equal("ana", SecurityHelper.FromBase64("YQBuAGEA"));
+            Assert.Equal("contraseña ñ 123", SecurityHelper.FromBase64(SecurityHelper.ToBase64("contraseña ñ 123")));
+            Assert.StartsWith("Error al desencriptar", Assert.Throws<Exception>(() => SecurityHelper.FromBase64("no es base64")).Message);
             // Encript gives the same text a new ciphertext each time, so repeated blocks do not show.
             string texto = new string('a', 32);
             Assert.NotEqual(SecurityHelper.Encript(texto), SecurityHelper.Encript(texto));

@@ -130,7 +130,6 @@ namespace Fenratix.Generics.Helper
 
         public static string ObtenerConsultasCreadas(string[] respuestaColl)
         {
-            string mensajeConsultas = string.Empty;
             int mediciones = 0;
             int dietas = 0;
             int equivalentes = 0;
@@ -144,11 +143,11 @@ namespace Fenratix.Generics.Helper
             if (respuestaColl.Length > 1)
             {
                 int indexColl = 0;
-                foreach (string noPaciente in respuestaColl)
+                foreach (string respuesta in respuestaColl)
                 {
                     if (indexColl > 0)
                     {
-                        string[] consulta = noPaciente.Split('=');
+                        string[] consulta = respuesta.Split('=');
                         if (consulta.Length > 1)
                         {
                             int result = Convert.ToInt32(consulta[1]);
@@ -208,10 +207,7 @@ namespace Fenratix.Generics.Helper
                 signosVitales > 0? signosVitales+ " signos vitales" : string.Empty,
                 actividadFisica > 0 ? actividadFisica +" actividad fisica" : string.Empty
             };
-            mensajeConsultas = string.Join(", ", consultas.Where(texto => !string.IsNullOrEmpty(texto)).ToList());
-            
-
-            return mensajeConsultas;
+            return string.Join(", ", consultas.Where(texto => !string.IsNullOrEmpty(texto)).ToList());
         }
     }
 }

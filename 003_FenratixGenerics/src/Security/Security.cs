@@ -59,15 +59,15 @@ namespace Fenratix.Generics.Security
         /// </summary>
         /// <param name="value">Recibe un string sin ser encriptado</param>
         /// <returns>Retorna un string encriptado en Unicode64</returns>
-        public static string ToEncript(string value)
+        public static string ToBase64(string value)
         {
-            string popFormat = string.Empty;
+            string codificado = string.Empty;
             try
             {
                 //Transforma la cadena (HelloWorld en un arreglo de bytes para su traboseo)
-                byte[] bytesPop = Encoding.Unicode.GetBytes(value);
+                byte[] bytesTexto = Encoding.Unicode.GetBytes(value);
                 //Obteniendo la cadena encriptada (obtenido del byte el equivalente a Unicode64)
-                popFormat = Convert.ToBase64String(bytesPop);
+                codificado = Convert.ToBase64String(bytesTexto);
 
             }
             catch (Exception ex)
@@ -75,7 +75,7 @@ namespace Fenratix.Generics.Security
                 throw new Exception("Error al encriptar la información de los usuarios. Error.: " + ex.Message);
             }
             //returm the encrypted data
-            return popFormat;
+            return codificado;
         }
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace Fenratix.Generics.Security
         /// </summary>
         /// <param name="value">Recibe un string en formato Unicode64 para decodificarlo</param>
         /// <returns>Retorna un string decodificado</returns>
-        public static string ToDecryted(string value)
+        public static string FromBase64(string value)
         {
             string decodificado = string.Empty;
             try

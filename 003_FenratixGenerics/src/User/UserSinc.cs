@@ -24,8 +24,8 @@ namespace Fenratix.Generics.User
 
             try
             {
-                userName = Fenratix.Generics.Security.Security.ToEncript(userName);
-                password = Fenratix.Generics.Security.Security.ToEncript(password);
+                userName = Fenratix.Generics.Security.Security.ToBase64(userName);
+                password = Fenratix.Generics.Security.Security.ToBase64(password);
 
                 if (File.Exists(path + fileName))
                 {
@@ -81,7 +81,7 @@ namespace Fenratix.Generics.User
                     {
                         while ((text = file.ReadLine()) != null)
                         {
-                            Information.Add(Fenratix.Generics.Security.Security.ToDecryted(text));
+                            Information.Add(Fenratix.Generics.Security.Security.FromBase64(text));
                         }
                     }
                 }
