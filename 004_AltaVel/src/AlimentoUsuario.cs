@@ -413,10 +413,10 @@ namespace AltaVel
             Query query = new Query();
             // Only user-defined foods are searched. persistir writes Origen back as "Usuario" so
             // that a saved row still matches this filter.
-            query.Criteria.Add(new Criteria("Origen", "Usuario", CriteriaOperator.EqualTo));
+            query.Criteria.Add(new Criteria("Origen", "Usuario", CriteriaOperator.Equal));
             // Matching is by NombreEspaniol, which persistir overwrites with Nombre. After a
             // rename, the food is found under its new name.
-            query.Criteria.Add(new Criteria("NombreEspaniol", nombre, CriteriaOperator.EqualTo));
+            query.Criteria.Add(new Criteria("NombreEspaniol", nombre, CriteriaOperator.Equal));
 
             // Se obtiene el resultado y se guarda el primero de los resultados obtenidos.
             // Se deberían haber obtenido uno y sólo un alimentoRow

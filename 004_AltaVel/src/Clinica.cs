@@ -253,8 +253,8 @@ namespace AltaVel
         public Clinica(int idPaciente, System.DateTime fechaConsulta){
             this.DataContext = App.Get<IDataContext>();
             Fenratix.Data.Query consulta = new Fenratix.Data.Query();
-            consulta.Criteria.Add(new Fenratix.Data.Criteria("Paciente.ID", idPaciente, Fenratix.Data.CriteriaOperator.EqualTo));
-            consulta.Criteria.Add(new Fenratix.Data.Criteria("FechaConsulta", fechaConsulta, Fenratix.Data.CriteriaOperator.EqualTo)); 
+            consulta.Criteria.Add(new Fenratix.Data.Criteria("Paciente.ID", idPaciente, Fenratix.Data.CriteriaOperator.Equal));
+            consulta.Criteria.Add(new Fenratix.Data.Criteria("FechaConsulta", fechaConsulta, Fenratix.Data.CriteriaOperator.Equal)); 
             clinicaRow = this.DataContext.GetByCriteria<Fenratix.Domain.Clinica>(consulta).FirstOrDefault();
             this.MappClinica(clinicaRow);
         }

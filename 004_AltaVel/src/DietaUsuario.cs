@@ -80,7 +80,7 @@ namespace AltaVel
 
             // Se crea una query para obtener los alimentos de la dieta
             Query query = new Query();
-            query.Criteria.Add(new Criteria("Nombre", nombre, CriteriaOperator.IsEqual));
+            query.Criteria.Add(new Criteria("Nombre", nombre, CriteriaOperator.Equal));
 
             // Se obtiene el resultado 
             IList<AlimentosEnDietaUsuario> results = DataContext.GetByCriteria<AlimentosEnDietaUsuario>(query);

@@ -269,7 +269,7 @@ namespace AltaVel
                 persDataInfo.DatosPacient = paciente;
                 MapperClass mappObj = new MapperClass();
                 StringBuilder dataObject = new StringBuilder();
-                Criteria criId = new Criteria("Paciente.ID", paciente.ID, CriteriaOperator.Equals);
+                Criteria criId = new Criteria("Paciente.ID", paciente.ID, CriteriaOperator.Equal);
 
                 #region Data Mediciones
 
@@ -320,7 +320,7 @@ namespace AltaVel
                 persDataInfo.DatosPacient = paciente;
                 MapperClass mappObj = new MapperClass();
                 StringBuilder dataObject = new StringBuilder();
-                Criteria criId = new Criteria("Paciente.ID", paciente.ID, CriteriaOperator.Equals);
+                Criteria criId = new Criteria("Paciente.ID", paciente.ID, CriteriaOperator.Equal);
 
                 #region Data Actividad Fisica
 
@@ -883,7 +883,7 @@ namespace AltaVel
                     StringBuilder dataObject = new StringBuilder();
 
 
-                    Criteria criId = new Criteria("Paciente.ID", paciente.ID, CriteriaOperator.Equals);
+                    Criteria criId = new Criteria("Paciente.ID", paciente.ID, CriteriaOperator.Equal);
 
                     #region Data Actividad Fisica
 

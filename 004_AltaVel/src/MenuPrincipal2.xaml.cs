@@ -615,7 +615,7 @@ namespace AltaVel
       DateTime fechaNacimiento = calendarioFechaNacimiento ?? DateTime.Today;
 
       Query query = new Query();
-      query.Criteria.Add( new Criteria("Nombre", nombre, CriteriaOperator.Equals));
+      query.Criteria.Add( new Criteria("Nombre", nombre, CriteriaOperator.Equal));
       // The name query runs even when the name is empty, because validation comes after it.
       IList<Fenratix.Domain.Paciente> busqueda = DataContext.GetByCriteria<Fenratix.Domain.Paciente>(query);
 
@@ -732,8 +732,8 @@ namespace AltaVel
       // always created with that origin.
       string nombre = promptAlimento.textBoxNombre.Text;
       Query query = new Query();
-      query.Criteria.Add(new Criteria("Origen", "Usuario", CriteriaOperator.Equals));
-      query.Criteria.Add(new Criteria("NombreEspaniol", nombre, CriteriaOperator.Equals));
+      query.Criteria.Add(new Criteria("Origen", "Usuario", CriteriaOperator.Equal));
+      query.Criteria.Add(new Criteria("NombreEspaniol", nombre, CriteriaOperator.Equal));
       IList<Alimento> busqueda = DataContext.GetByCriteria<Alimento>(query);
 
       string mensajeError = "";
@@ -873,7 +873,7 @@ namespace AltaVel
     {
       string nombre = promptDieta.textBoxNombre.Text;
       Query query = new Query();
-      query.Criteria.Add(new Criteria("Nombre", nombre, CriteriaOperator.Equals));
+      query.Criteria.Add(new Criteria("Nombre", nombre, CriteriaOperator.Equal));
       // Diets have no table of their own here. A diet exists as rows of AlimentosEnDietaUsuario
       // that share a Nombre, so a duplicate name is any existing row with that name.
       IList<AlimentosEnDietaUsuario> busqueda = DataContext.GetByCriteria<AlimentosEnDietaUsuario>(query);

@@ -69,8 +69,8 @@ namespace Fenratix.Tests
             dataContext.Add(crear(paciente, fecha.AddDays(1)));
 
             IList<T> hallados = baseDeDatos.NuevoContexto().GetByCriteria<T>(Consulta(
-                new Criteria("Paciente.ID", paciente.ID, CriteriaOperator.Equals),
-                new Criteria(campoFecha, fecha, CriteriaOperator.Equals)));
+                new Criteria("Paciente.ID", paciente.ID, CriteriaOperator.Equal),
+                new Criteria(campoFecha, fecha, CriteriaOperator.Equal)));
             T hallado = Assert.Single(hallados);
             Assert.Equal(id(consulta), id(hallado));
             Assert.True(comprobar(hallado), typeof(T).Name);
@@ -133,8 +133,8 @@ namespace Fenratix.Tests
             Assert.Equal(71, alimento.Id);
             IDataContext otroContexto = baseDeDatos.NuevoContexto();
             Alimento hallado = Assert.Single(otroContexto.GetByCriteria<Alimento>(Consulta(
-                new Criteria("Origen", "Usuario", CriteriaOperator.EqualTo),
-                new Criteria("NombreEspaniol", "Tortilla de maíz", CriteriaOperator.EqualTo))));
+                new Criteria("Origen", "Usuario", CriteriaOperator.Equal),
+                new Criteria("NombreEspaniol", "Tortilla de maíz", CriteriaOperator.Equal))));
             Assert.Equal(44.6, hallado.HidratosCarbono);
             Assert.Single(otroContexto.GetByCriteria<Alimento>(Consulta(new Criteria("Origen", "Usuario", CriteriaOperator.Equal))));
             Assert.Equal(7, otroContexto.GetAll<Alimento>().Count);
@@ -149,7 +149,7 @@ namespace Fenratix.Tests
             dataContext.Add(new AlimentosEnDietaUsuario { Nombre = "Dieta 1800 kcal", AlimentoInfo = dataContext.GetById<Alimento>(2), Ingesta = "Desayuno", Gramos = 120 });
             dataContext.Add(new AlimentosEnDietaUsuario { Nombre = "Dieta 1500 kcal", AlimentoInfo = arroz, Ingesta = "seed", Gramos = 0 });
 
-            IList<AlimentosEnDietaUsuario> filas = baseDeDatos.NuevoContexto().GetByCriteria<AlimentosEnDietaUsuario>(Consulta(new Criteria("Nombre", "Dieta 1800 kcal", CriteriaOperator.IsEqual)));
+            IList<AlimentosEnDietaUsuario> filas = baseDeDatos.NuevoContexto().GetByCriteria<AlimentosEnDietaUsuario>(Consulta(new Criteria("Nombre", "Dieta 1800 kcal", CriteriaOperator.Equal)));
             Assert.Equal(new[] { "Arroz blanco, cocido", "Plátano, crudo" }, filas.OrderBy(f => f.Gramos).Select(f => f.AlimentoInfo.NombreEspaniol));
             Assert.Equal(120f, filas.Max(f => f.Gramos));
         }

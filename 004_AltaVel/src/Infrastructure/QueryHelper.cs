@@ -24,17 +24,17 @@ namespace AltaVel.Infrastructure
         public static bool ValidateIfExistAConsultInDateTime<T>(string fieldName, DateTime dateTime, string fieldPacientIdName, int pacientId, bool isRemminder = false, bool isDiet = false) where T : class, new()
         {
             var query = new Query();
-            query.Criteria.Add(new Criteria(fieldName, dateTime, CriteriaOperator.Equals));
-            query.Criteria.Add(new Criteria(fieldPacientIdName, pacientId, CriteriaOperator.Equals));
+            query.Criteria.Add(new Criteria(fieldName, dateTime, CriteriaOperator.Equal));
+            query.Criteria.Add(new Criteria(fieldPacientIdName, pacientId, CriteriaOperator.Equal));
 
             if (isRemminder)
             {
-                query.Criteria.Add(new Criteria("Tipo", "Recordatorio", CriteriaOperator.Equals));
+                query.Criteria.Add(new Criteria("Tipo", "Recordatorio", CriteriaOperator.Equal));
             }
 
             if (isDiet)
             {
-                query.Criteria.Add(new Criteria("Tipo", "Dieta", CriteriaOperator.Equals));
+                query.Criteria.Add(new Criteria("Tipo", "Dieta", CriteriaOperator.Equal));
             }
 
             // Every matching row is loaded only to count them.
