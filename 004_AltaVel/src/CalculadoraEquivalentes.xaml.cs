@@ -15,7 +15,6 @@ using Ookii.Dialogs.Wpf;
 using System.Xml;
 using AltaVel.ClasesExpediente;
 using Newtonsoft.Json.Linq;
-using AltaVel.Json;
 
 namespace AltaVel
 {
@@ -458,8 +457,8 @@ namespace AltaVel
             // mapping then replaces.
             this.Persistir();
             equivalentes = Mapper.MappEquivalencias(equivalentesRow);
-            JObject m = JObject.FromObject(new Foraneo<string, string, Forkiada<string, string, string>>("consulta", "equivalentes",
-                new Forkiada<string, string, string>(
+            JObject m = JObject.FromObject(new Tuple<string, string, Tuple<string, string, string>>("consulta", "equivalentes",
+                new Tuple<string, string, string>(
                     equivalentes.FechaConsulta.ToString("yyyy-MM-dd"),
                     equivalentes.Equivalents,
                     equivalentes.GetBasicos

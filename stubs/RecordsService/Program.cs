@@ -259,7 +259,7 @@ namespace RecordsService
 
         /// <summary>
         /// Código de la sección de una consulta: el primer texto del JSON que nombra una sección
-        /// ("consulta":"mediciones", "seccion":"lab", el envoltorio Foraneo de equivalentes...), o 0.
+        /// ("consulta":"mediciones", "seccion":"lab", la tupla de equivalentes...), o 0.
         /// </summary>
         private static int Seccion(JsonNode consulta)
         {
