@@ -226,7 +226,7 @@ namespace AltaVel
         /// encode the checked pathological situations alike. The eleven groups are appended in this
         /// fixed order, each decoded from its own bit field.
         /// </summary>
-        private string Clinica_SistemaCardioVascular(Fenratix.Domain.Clinica ClinicaRow)
+        private string ConstruirSsnClinica(Fenratix.Domain.Clinica ClinicaRow)
         {
             var clinica = new AltaVel.Clinica(ClinicaRow) { Seccion = "clinica" };
 
@@ -309,7 +309,7 @@ namespace AltaVel
         /// </summary>
         public string ExportJSon(string usuario, string contraseina, Paciente pacientSelectedToExport)
         {
-            string xmlToJSon = string.Empty;
+            string respuesta = string.Empty;
 
             try
             {
@@ -697,7 +697,7 @@ namespace AltaVel
                                 fecha = clinica.FechaConsulta.ToString("yyyy-MM-dd"),
                                 clinica.SignosGenerales, clinica.NotaInterconsulta,
                                 clinica.Tratamiento, clinica.Diagnostico, clinica.Pronostico,
-                                ssn = Clinica_SistemaCardioVascular(clinica)
+                                ssn = ConstruirSsnClinica(clinica)
                             }
                         };
 
@@ -842,7 +842,7 @@ namespace AltaVel
 
                 // The whole JSON document goes to the service as one string along with the
                 // caller's credentials. The service's reply is what this method returns.
-                xmlToJSon = server.saveDatos(usuario, contraseina, string.Empty, json.ToString());
+                respuesta = server.saveDatos(usuario, contraseina, string.Empty, json.ToString());
  
                 #endregion
             }
@@ -851,7 +851,7 @@ namespace AltaVel
                 System.Windows.MessageBox.Show(error.Message);
             }
 
-            return xmlToJSon;
+            return respuesta;
         
         }
 
@@ -1009,11 +1009,11 @@ namespace AltaVel
 
                     #region EQUIVALENTES
 
-                    foreach (Fenratix.Domain.Equivalente program in lista_equivalentes)
+                    foreach (Fenratix.Domain.Equivalente equivalente in lista_equivalentes)
                     {
-                        AltaVel.ClasesExpediente.Equivalentes myquiv = mappObj.MappEquivalencias(program);
-                        myquiv.Seccion = "equivalentes";
-                        var programDataXml = SerializeXMLService.CreateXML(myquiv, ns);
+                        AltaVel.ClasesExpediente.Equivalentes equivalenteMapeado = mappObj.MappEquivalencias(equivalente);
+                        equivalenteMapeado.Seccion = "equivalentes";
+                        var programDataXml = SerializeXMLService.CreateXML(equivalenteMapeado, ns);
                         dataObject.Append(DeleteDeclaration(programDataXml).InnerXml.ToString().Replace(
                             " d2p1:nil=\"true\" xmlns:d2p1=\"http://www.w3.org/2001/XMLSchema-instance\" ", "" // ELIMINAMOS ESTA CADENA PORQUE YA LA HARIA EN EL XSL
                             ));
@@ -1130,11 +1130,9 @@ namespace AltaVel
                     }
                     #endregion
 
-                    var mydataObject = dataObject.ToString();
-
                     // Each fragment's own xsd/xsi declarations are removed because the root
                     // element below declares them once for the whole file.
-                    var mydataObject2 = mydataObject.Replace("xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"", "");
+                    var mydataObject2 = dataObject.ToString().Replace("xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"", "");
 
                     StringBuilder mynewString = new StringBuilder();
                     // The declaration and root are written by hand. Each fragment had its own
@@ -1177,9 +1175,9 @@ namespace AltaVel
                 var reverseDesrip = descrStrs.Reverse().ToList();
                 var i = 0;
 
-                foreach (var cardiol in valuesLists)
+                foreach (var bit in valuesLists)
                 {
-                    if (cardiol == 1)
+                    if (bit == 1)
                     {
                         string itemName = reverseDesrip[i];
                         myStr.Add(SaveInFormat.GetXmlNodeName(itemName) + "-");
@@ -1208,9 +1206,7 @@ namespace AltaVel
             XDocument docXml = SaveInFormat.ToXDocument(doc);
             XElement consult = docXml.Descendants("consulta").FirstOrDefault();
             consult.Add(new XElement("ssn", clinicalSsn));
-            XmlDocument newDoc = SaveInFormat.ToXmlDocument(docXml);
-
-            return newDoc;
+            return SaveInFormat.ToXmlDocument(docXml);
         }    
 
         /// <summary>
@@ -1245,9 +1241,7 @@ namespace AltaVel
             {
                 myPositions.Add(int.Parse (pos));
             }
-            var reversePos = myPositions.Reverse().ToList();
-   
-            return reversePos;
+            return myPositions.Reverse().ToList();
         }
 
     

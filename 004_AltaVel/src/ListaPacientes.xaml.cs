@@ -123,7 +123,7 @@ namespace AltaVel
            
         }
 
-        private bool troll(object x)
+        private bool AceptarTodos(object x)
         {
             
                 return true;

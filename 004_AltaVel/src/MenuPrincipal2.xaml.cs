@@ -592,7 +592,7 @@ namespace AltaVel
     private void ShowPrompt(PromptUserLogin prompt, TiposExportacionEnum tipoExportacion)
     {
       prompt.TiposExportacion = tipoExportacion;
-      ((IPrompt)prompt).Show();
+      prompt.Show();
       contenidoPrincipal.IsEnabled = false;
     }
 
@@ -678,13 +678,12 @@ namespace AltaVel
 
       HidePrompt(promptPaciente);
       
-      Fenratix.Domain.Paciente paciente2 = paciente;
 
       this.listaPacientes.ReloadPacientes();
       // The new patient's ID is read after Add, so it relies on DataContext.Add filling the ID in
       // on the entity.
       IDpacienteActual = paciente.ID;
-      ShowExpediente(paciente2);
+      ShowExpediente(paciente);
 
     }
 
@@ -718,13 +717,13 @@ namespace AltaVel
     {
       HidePrompt(PromptMensaje);
     } 
-    private void setTituloMensaje(string t)
+    private void setTituloMensaje(string tituloMensaje)
     {
-      PromptMensaje.setTituloMensaje(t);
+      PromptMensaje.setTituloMensaje(tituloMensaje);
     }
-    private void setTextoMensaje(string l, string s, string t)
+    private void setTextoMensaje(string direccion, string nombreSitio, string mensaje)
     {
-      PromptMensaje.setTextoMensaje(l, s, t);
+      PromptMensaje.setTextoMensaje(direccion, nombreSitio, mensaje);
     }
     private void promptAlimento_Aceptar(object sender, RoutedEventArgs e)
     {
@@ -1112,7 +1111,7 @@ namespace AltaVel
       Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ContextIdle, new Action(() => { dietaUsuario.Visibility = Visibility.Collapsed; dietaGramaje.Visibility = Visibility.Visible; }));
       Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ContextIdle, new Action(() => { dietaGramaje.Visibility = Visibility.Collapsed; recordatorios24h.Visibility = Visibility.Visible; }));
       Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ContextIdle, new Action(() => { recordatorios24h.Visibility = Visibility.Collapsed; LoadingRectangle.Visibility = Visibility.Collapsed; }));
-      Mensjaes();
+      Mensajes();
     }
 
     private void showDietaUsuario_Click(object sender, RoutedEventArgs e)
@@ -1192,7 +1191,7 @@ namespace AltaVel
 
             //Exportar información
 
-            server exportTorbevo = new server();
+            server servicio = new server();
             string respuestaGrabar = string.Empty;
             bool grabarDatosGenerales = false;
             try
@@ -1200,7 +1199,7 @@ namespace AltaVel
 
               // This call sends prompPacienteList.PacienteId as the remote patient ID, which is
               // the value chosen in that list during an earlier consultation export.
-              respuestaGrabar = exportTorbevo.saveDatos(promptUserLogin.NombreUsuario, promptUserLogin.ContraseinaUsuario, prompPacienteList.PacienteId.ToString(), datosGenerales_json.ToString());
+              respuestaGrabar = servicio.saveDatos(promptUserLogin.NombreUsuario, promptUserLogin.ContraseinaUsuario, prompPacienteList.PacienteId.ToString(), datosGenerales_json.ToString());
               grabarDatosGenerales = true;
               AgregarResume("Respuesta de la exportación: \n" + respuestaGrabar);
             }
@@ -1218,12 +1217,11 @@ namespace AltaVel
                 return;
               }
 
-              bool success = false;
-              // MensajeExportar turns the code into a message; success comes back true when that
-              // message is an error.
-              string mensaje = MensajesExportacion.MensajeExportar(resultadoDatosGenerales, out success);
+              bool esMensajeError = false;
+              // MensajeExportar turns the code into a message and tells whether it is an error.
+              string mensaje = MensajesExportacion.MensajeExportar(resultadoDatosGenerales, out esMensajeError);
 
-              if (success)
+              if (esMensajeError)
               {
                 MessageBox.Show(mensaje, "Fenratix - Exportar Información", MessageBoxButton.OK, MessageBoxImage.Hand);
                 return;
@@ -1251,11 +1249,9 @@ namespace AltaVel
 
               if (long.TryParse(respuestaExportarArray[0], out resultadoExportacionExpediente))
               {
-                bool success = false;
-                string mensaje = MensajesExportacion.MensajeExportar(resultadoExportacionExpediente, out success);
-                // success is true when the message is an error, as in the other export branches,
-                // so false is the good result.
-                if (!success)
+                bool esMensajeError = false;
+                string mensaje = MensajesExportacion.MensajeExportar(resultadoExportacionExpediente, out esMensajeError);
+                if (!esMensajeError)
                 {
                   string consultas = MensajesExportacion.ObtenerConsultasCreadas(respuestaExportarArray);
                   MessageBox.Show("Se exportó a Fenratix Online el paciente y las siguiente consultas: \n" + consultas, "Fenratix - Exportar Información", MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -1276,14 +1272,14 @@ namespace AltaVel
           case TiposExportacionEnum.ExportacionConsultas:
 
 
-            server exportTorbevo1 = new server();
+            server servicioPacientes = new server();
             string respuestaGrabar1 = string.Empty;
             bool grabarConsultas = false;
             try
             {
               // The patient's name is HTML-encoded before it is sent to listaPx.
-              string nombreEncriptado = System.Net.WebUtility.HtmlEncode(PacientSelected.Nombre);
-              respuestaGrabar1 = exportTorbevo1.listaPx(control.NombreUsuario, control.ContraseinaUsuario, nombreEncriptado);
+              string nombreCodificado = System.Net.WebUtility.HtmlEncode(PacientSelected.Nombre);
+              respuestaGrabar1 = servicioPacientes.listaPx(control.NombreUsuario, control.ContraseinaUsuario, nombreCodificado);
               grabarConsultas = true;
             }
             catch 
@@ -1313,10 +1309,10 @@ namespace AltaVel
                 }
                 else
                 {
-                  bool success = false;
-                  string mensaje = MensajesExportacion.MensajeExportar(resultadoExportacionConsulta, out success);
+                  bool esMensajeError = false;
+                  string mensaje = MensajesExportacion.MensajeExportar(resultadoExportacionConsulta, out esMensajeError);
 
-                  if (success)
+                  if (esMensajeError)
                   {
                     MessageBox.Show(mensaje, "Fenratix - Exportar Información", MessageBoxButton.OK, MessageBoxImage.Hand);
                   }
@@ -1337,13 +1333,13 @@ namespace AltaVel
             string json_dietaUsuario = dietaUsuario.ExportJSon();
 
             //Exportar información
-            server exportTorbevoDietas = new server();
+            server servicioDietas = new server();
             string respuestaGrabarDietas = string.Empty;
             bool grabarDietas = false;
             try
             {
 
-              respuestaGrabarDietas = exportTorbevoDietas.saveDatos(promptUserLogin.NombreUsuario, promptUserLogin.ContraseinaUsuario, prompPacienteList.PacienteId.ToString(), json_dietaUsuario.ToString());
+              respuestaGrabarDietas = servicioDietas.saveDatos(promptUserLogin.NombreUsuario, promptUserLogin.ContraseinaUsuario, prompPacienteList.PacienteId.ToString(), json_dietaUsuario.ToString());
               this.AgregarResume("Respuesta de la exportación: \n" + respuestaGrabarDietas);
               grabarDietas = true;
             }
@@ -1361,10 +1357,10 @@ namespace AltaVel
                 return;
               }
 
-              bool success = false;
-              string mensaje = MensajesExportacion.MensajeExportar(resultadoGrabarDieta, out success);
+              bool esMensajeError = false;
+              string mensaje = MensajesExportacion.MensajeExportar(resultadoGrabarDieta, out esMensajeError);
 
-              if (success)
+              if (esMensajeError)
               {
                 MessageBox.Show(mensaje, "Fenratix - Exportar Información", MessageBoxButton.OK, MessageBoxImage.Hand);
                 return;
@@ -1396,7 +1392,7 @@ namespace AltaVel
 
       
 
-      server exportTorbevo = new server();
+      server servicio = new server();
       // ControlConsultaActual is exported under the remote patient ID chosen in the list, using
       // the credentials still held in promptUserLogin.
       string consulta_json = ControlConsultaActual.ExportToJson();
@@ -1409,7 +1405,7 @@ namespace AltaVel
       try
       {
 
-        respuestaGrabar = exportTorbevo.saveDatos(promptUserLogin.NombreUsuario, promptUserLogin.ContraseinaUsuario, control.PacienteId.ToString(), consulta_json.ToString());
+        respuestaGrabar = servicio.saveDatos(promptUserLogin.NombreUsuario, promptUserLogin.ContraseinaUsuario, control.PacienteId.ToString(), consulta_json.ToString());
         grabarConsulta = true;
         this.AgregarResume("Respuesta de la exportación: \n" + respuestaGrabar);
       }
@@ -1425,10 +1421,10 @@ namespace AltaVel
           return;
         }
 
-        bool success = false;
-        string mensaje = MensajesExportacion.MensajeExportar(resultadoConsulta, out success);
+        bool esMensajeError = false;
+        string mensaje = MensajesExportacion.MensajeExportar(resultadoConsulta, out esMensajeError);
 
-        if (success)
+        if (esMensajeError)
         {
           MessageBox.Show(mensaje, "Fenratix - Exportar Información", MessageBoxButton.OK, MessageBoxImage.Hand);
           return;
@@ -1449,7 +1445,7 @@ namespace AltaVel
     /// Shows a random promotional tip about half the time. Next(0, 2) returns 0 or 1, and the tip
     /// is shown only on 1.
     /// </summary>
-    private void Mensjaes()
+    private void Mensajes()
     {
       
         // PromptMensaje

@@ -35,22 +35,22 @@ namespace AltaVel
             Visibility = System.Windows.Visibility.Visible;
         }
 
-        public void setTituloMensaje(string t)
+        public void setTituloMensaje(string tituloMensaje)
         {
-            titulo.Content=t;
+            titulo.Content=tituloMensaje;
         }
 
-        public void setTextoMensaje(string l,string s,string t)
+        public void setTextoMensaje(string direccion,string nombreSitio,string mensaje)
         {
-            texto.Content = t;
+            texto.Content = mensaje;
             // Only the empty string hides the button; any other value, null included, takes the
             // visible branch.
-            if (l != "")
+            if (direccion != "")
             {
                 // The link label holds the address that PaginaInternet_Click later opens.
-                link.Content = l;
-                // s only names the destination in the button text, as "Ir a " followed by s.
-                link_btn.Content = "Ir a " + s;
+                link.Content = direccion;
+                // nombreSitio only names the destination in the button text, as "Ir a " followed by it.
+                link_btn.Content = "Ir a " + nombreSitio;
                 link_btn.Visibility = System.Windows.Visibility.Visible;            	
             }
             else

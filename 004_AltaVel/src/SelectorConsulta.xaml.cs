@@ -315,9 +315,9 @@ namespace AltaVel
 
             var query = new Query();
             query.Criteria.Add(new Criteria("Paciente.ID", idPaciente, CriteriaOperator.Equal));
-            var actividadesFisicasH = this.DataContext.GetByCriteria<Fenratix.Domain.ActividadFisica>(query);
+            var actividadesFisicas = this.DataContext.GetByCriteria<Fenratix.Domain.ActividadFisica>(query);
 
-            foreach (var actividadFisica in actividadesFisicasH.OrderBy(actividadFisica => actividadFisica.FechaConsulta))
+            foreach (var actividadFisica in actividadesFisicas.OrderBy(actividadFisica => actividadFisica.FechaConsulta))
             {
                 this.listaBotones.Add(this.ConsultaButtonBuilder(actividadFisica.FechaConsulta));
             }

@@ -128,11 +128,11 @@ namespace AltaVel.GeneralControls
                 {
                     if (i == 0)
                     {
-                        this.txtNombreUsuario.Text = Convert.ToString(lstDatosUsuario[i]);
+                        this.txtNombreUsuario.Text = lstDatosUsuario[i];
                     }
                     else
                     {
-                        this.txtContraseina.Password = Convert.ToString(lstDatosUsuario[i]);
+                        this.txtContraseina.Password = lstDatosUsuario[i];
                         // Nothing follows the loop, so this return only skips entries past the
                         // second.
                         return;
