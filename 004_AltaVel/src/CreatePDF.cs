@@ -271,7 +271,6 @@ namespace AltaVel
             IList<string> comida = new List<string>();
             IList<string> meriendaTarde = new List<string>();
             IList<string> cena = new List<string>();
-            IList<string> equivalenciasData2 = equivalenciasData;
             // Ingestas are sorted into meals by their exact name. Any other name, or a different
             // case, is skipped without error.
             foreach (var ingesta in dieta.IngestasEnDieta)
@@ -286,7 +285,7 @@ namespace AltaVel
                             // The name goes in first and the quantity second. This order keeps
                             // each food on one row of the two-column table.
                             alDespertar.Add(item.Alimento.NombreEspaniol);
-                            string otrousita = "";
+                            string otraUnidadTexto = "";
                             try
                             {
                                 // This converts grams into the food's alternative unit. For
@@ -294,7 +293,7 @@ namespace AltaVel
                                 // OtraUnidad is "taza". When GramosUnidad has no value, .Value
                                 // throws, the catch leaves the text empty, and only the grams are
                                 // printed.
-                                otrousita = ((double)(item.Gramos / item.Alimento.GramosUnidad.Value)).ToString("0.0") + " " + item.Alimento.OtraUnidad;
+                                otraUnidadTexto = (item.Gramos / item.Alimento.GramosUnidad.Value).ToString("0.0") + " " + item.Alimento.OtraUnidad;
                             }
                             catch
                             {
@@ -302,13 +301,13 @@ namespace AltaVel
                             }
                             // An empty result means no alternative unit could be computed, so the
                             // row shows grams alone.
-                            if (string.IsNullOrEmpty(otrousita))
+                            if (string.IsNullOrEmpty(otraUnidadTexto))
                             {
                                 alDespertar.Add(item.Gramos.ToString("0") + "g");
                             }
                             else
                             {
-                                alDespertar.Add(item.Gramos.ToString("0") + "g, " + otrousita);
+                                alDespertar.Add(item.Gramos.ToString("0") + "g, " + otraUnidadTexto);
                             }
                         }
                         break;
@@ -318,24 +317,24 @@ namespace AltaVel
                         foreach (var item in ingesta.Alimentos)
                         {
                             desayuno.Add(item.Alimento.NombreEspaniol);
-                            string otrousita = "";
+                            string otraUnidadTexto = "";
                             try
                             {
                                 // This is the same conversion as the wake-up meal, with a double
                                 // division. A missing GramosUnidad falls back to grams only.
-                                otrousita = ((double)(item.Gramos / (double)item.Alimento.GramosUnidad.Value)).ToString("0.0") + " " + item.Alimento.OtraUnidad;
+                                otraUnidadTexto = (item.Gramos / item.Alimento.GramosUnidad.Value).ToString("0.0") + " " + item.Alimento.OtraUnidad;
                             }
                             catch
                             {
                                 
                             }
-                            if (string.IsNullOrEmpty(otrousita))
+                            if (string.IsNullOrEmpty(otraUnidadTexto))
                             {
                                 desayuno.Add(item.Gramos.ToString("0") + "g");
                             }
                             else
                             {
-                                desayuno.Add(item.Gramos.ToString("0") + "g, " + otrousita);
+                                desayuno.Add(item.Gramos.ToString("0") + "g, " + otraUnidadTexto);
                             }
 
                         }
@@ -346,24 +345,24 @@ namespace AltaVel
                         foreach (var item in ingesta.Alimentos)
                         {
                             medioDia.Add(item.Alimento.NombreEspaniol);
-                            string otrousita = "";
+                            string otraUnidadTexto = "";
                             try
                             {
                                 // This is the same conversion and fallback as the other meals.
-                                otrousita = ((double)(item.Gramos / (double)item.Alimento.GramosUnidad.Value)).ToString("0.0") + " " + item.Alimento.OtraUnidad;
+                                otraUnidadTexto = (item.Gramos / item.Alimento.GramosUnidad.Value).ToString("0.0") + " " + item.Alimento.OtraUnidad;
                             }
                             catch
                             {
                                 
                             }
 
-                            if (string.IsNullOrEmpty(otrousita))
+                            if (string.IsNullOrEmpty(otraUnidadTexto))
                             {
                                 medioDia.Add(item.Gramos.ToString("0") + "g");
                             }
                             else
                             {
-                                medioDia.Add(item.Gramos.ToString("0") + "g, " + otrousita);
+                                medioDia.Add(item.Gramos.ToString("0") + "g, " + otraUnidadTexto);
                             }
                         }
                         break;
@@ -373,24 +372,24 @@ namespace AltaVel
                         foreach (var item in ingesta.Alimentos)
                         {
                             comida.Add(item.Alimento.NombreEspaniol);
-                            string otrousita = "";
+                            string otraUnidadTexto = "";
                             try
                             {
                                 // This is the same conversion and fallback as the other meals.
-                                otrousita = ((double)(item.Gramos / (double)item.Alimento.GramosUnidad.Value)).ToString("0.0") + " " + item.Alimento.OtraUnidad;
+                                otraUnidadTexto = (item.Gramos / item.Alimento.GramosUnidad.Value).ToString("0.0") + " " + item.Alimento.OtraUnidad;
                             }
                             catch
                             {
 
                             }
 
-                            if (string.IsNullOrEmpty(otrousita))
+                            if (string.IsNullOrEmpty(otraUnidadTexto))
                             {
                                 comida.Add(item.Gramos.ToString("0") + "g");
                             }
                             else
                             {
-                                comida.Add(item.Gramos.ToString("0") + "g, " + otrousita);
+                                comida.Add(item.Gramos.ToString("0") + "g, " + otraUnidadTexto);
                             }
                         }
                         break;
@@ -400,21 +399,21 @@ namespace AltaVel
                         foreach (var item in ingesta.Alimentos)
                         {
                             meriendaTarde.Add(item.Alimento.NombreEspaniol);
-                            string otrousita = "";
+                            string otraUnidadTexto = "";
                             try
                             {
                                 // This is the same conversion and fallback as the other meals.
-                                otrousita = ((double)(item.Gramos / (double)item.Alimento.GramosUnidad.Value)).ToString("0.0") + " " + item.Alimento.OtraUnidad;
+                                otraUnidadTexto = (item.Gramos / item.Alimento.GramosUnidad.Value).ToString("0.0") + " " + item.Alimento.OtraUnidad;
                             }
                             catch { }
 
-                            if (string.IsNullOrEmpty(otrousita))
+                            if (string.IsNullOrEmpty(otraUnidadTexto))
                             {
                                 meriendaTarde.Add(item.Gramos.ToString("0") + "g");
                             }
                             else
                             {
-                                meriendaTarde.Add(item.Gramos.ToString("0") + "g, " + otrousita);
+                                meriendaTarde.Add(item.Gramos.ToString("0") + "g, " + otraUnidadTexto);
                             }
                         }
                         break;
@@ -424,24 +423,24 @@ namespace AltaVel
                         foreach (var item in ingesta.Alimentos)
                         {
                             cena.Add(item.Alimento.NombreEspaniol);
-                            string otrousita = "";
+                            string otraUnidadTexto = "";
                             try
                             {
                                 // This is the same conversion and fallback as the other meals.
-                                otrousita = ((double)(item.Gramos / (double)item.Alimento.GramosUnidad.Value)).ToString("0.0") + " " + item.Alimento.OtraUnidad;
+                                otraUnidadTexto = (item.Gramos / item.Alimento.GramosUnidad.Value).ToString("0.0") + " " + item.Alimento.OtraUnidad;
                             }
                             catch
                             {
 
                             }
 
-                            if (string.IsNullOrEmpty(otrousita))
+                            if (string.IsNullOrEmpty(otraUnidadTexto))
                             {
                                 cena.Add(item.Gramos.ToString("0") + "g");
                             }
                             else
                             {
-                                cena.Add(item.Gramos.ToString("0") + "g, " + otrousita);
+                                cena.Add(item.Gramos.ToString("0") + "g, " + otraUnidadTexto);
                             }
                         }
                         break;
@@ -540,7 +539,7 @@ namespace AltaVel
             paragraphTitle10.SpacingAfter = whiteSpace;
             // The equivalences title is always printed, even when the meals before it are empty.
             document.Add(paragraphTitle10);
-            document.Add(PDFDocumentGenerator.CreateTable(2, PDFDocumentGenerator.CreateInvidualCell(equivalenciasData2), AlignmentX.Center, 5f, 10f, 100f));
+            document.Add(PDFDocumentGenerator.CreateTable(2, PDFDocumentGenerator.CreateInvidualCell(equivalenciasData), AlignmentX.Center, 5f, 10f, 100f));
             #endregion
             document.Close();
         }

@@ -226,7 +226,6 @@ namespace AltaVel
                     }
 
                     graficables = Graficable.listaMediciones;
-                    var primero = graficables[0];
 
                     #region Datagrid
                     datagridInfo.ItemsSource = mediciones;
@@ -274,7 +273,6 @@ namespace AltaVel
                     }
 
                     graficables = Graficable.listaDietas;
-                    var primeroDieta = graficables[0];
 
                     #region Datagrid
                     datagridInfo.ItemsSource = dietas;
@@ -302,16 +300,15 @@ namespace AltaVel
                     var signosVitalesPaciente = App.Get<IDataContext>().GetByCriteria<Fenratix.Domain.SignoVital>(querySignoVital).OrderBy(signoVital => signoVital.FechaConsulta);
                     signosVitales = new List<SignoVital>();
 
-                    var signosVital = new List<string>();
+                    var llavesSignos = new List<string>();
 
                     foreach (var signoVital in signosVitalesPaciente)
                     {
                         signosVitales.Add(new SignoVital(idPaciente, signoVital.FechaConsulta));
-                        signosVital.Add(signoVital.FechaConsulta.ToString("dd/MMM/yyyy"));
+                        llavesSignos.Add(signoVital.FechaConsulta.ToString("dd/MMM/yyyy"));
                     }
 
                     graficables = Graficable.listaSignosVitales;
-                    var primeroSigno = graficables[0];
 
                     #region Datagrid
                     datagridInfo.ItemsSource = signosVitales;
@@ -322,7 +319,7 @@ namespace AltaVel
                     // "PresionSistolica" matches the first entry of listaSignosVitales.
                     var serieSigno = GetSignosVitalesSeries(signosVitales, "PresionSistolica");
 
-                    lineChart.Labels      = signosVital.ToArray();
+                    lineChart.Labels      = llavesSignos.ToArray();
                     lineChart.ItemsSource = serieSigno;
 
                     #endregion

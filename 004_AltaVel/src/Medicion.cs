@@ -25,9 +25,9 @@ namespace AltaVel {
 		/// with no arguments. Every getter uses it as its missing-data guard.
 		/// </summary>
 		private bool someEmpty(params double?[] nums) {
-			bool allEmpty = false;
-			foreach (double? n in nums) allEmpty = allEmpty || n == null;
-			return allEmpty;
+			bool anyEmpty = false;
+			foreach (double? n in nums) anyEmpty = anyEmpty || n == null;
+			return anyEmpty;
 		}
 
 		/// <summary>
@@ -76,7 +76,7 @@ namespace AltaVel {
 				else {
 					// Height divided by wrist perimeter. Cut-offs differ by Sexo. Example: 170 /
 					// 16 = 10.6 gives "Pequeña" when Sexo is true and "Mediana" when false.
-					double ratio = (double)this.Estatura.Value / this.PerMunieca.Value;
+					double ratio = this.Estatura.Value / this.PerMunieca.Value;
 					string complexion = "";
 
 					if (this.Paciente.Sexo)
@@ -462,15 +462,15 @@ namespace AltaVel {
 					return -1;
 
 				double edad = AltaVel.Paciente.calculaEdad(this.Paciente);
-				double activo;
+				double basal;
 
 				// Example with Sexo true, 70 kg, 175 cm, age 30: 66 + 959 + 875 - 204 = 1696.
 				if (this.Paciente.Sexo == false)  //Mujer
-					activo = 655 + (9.6 * this.Peso.Value) + (1.8 * this.Estatura.Value) - (4.7 * edad);
+					basal = 655 + (9.6 * this.Peso.Value) + (1.8 * this.Estatura.Value) - (4.7 * edad);
 				else
-					activo = 66 + (13.7 * this.Peso.Value) + (5.0 * this.Estatura.Value) - (6.8 * edad);
+					basal = 66 + (13.7 * this.Peso.Value) + (5.0 * this.Estatura.Value) - (6.8 * edad);
 
-				return activo;
+				return basal;
 			}
 		}
 

@@ -238,12 +238,12 @@ namespace AltaVel
                 //Valida si ya existe una consulta en la base de datos con los mismos parametros.
                 if (QueryHelper.ValidateIfExistAConsultInDateTime<Fenratix.Domain.Medicion>("FechaConsulta", fechaConsulta, "Paciente.ID", pacienteRow.ID, false, false))
                     return false;
-                Fenratix.Domain.Medicion newenfermedadrow = new Fenratix.Domain.Medicion();
-                newenfermedadrow.Paciente = pacienteRow;
-                newenfermedadrow.FechaConsulta = fechaConsulta;
+                Fenratix.Domain.Medicion nuevaMedicionRow = new Fenratix.Domain.Medicion();
+                nuevaMedicionRow.Paciente = pacienteRow;
+                nuevaMedicionRow.FechaConsulta = fechaConsulta;
                 // A new record starts with physical activity at 0.
-                newenfermedadrow.ActividadFisica = 0;
-                this.DataContext.Add(newenfermedadrow);
+                nuevaMedicionRow.ActividadFisica = 0;
+                this.DataContext.Add(nuevaMedicionRow);
             }
             catch
             {
@@ -474,8 +474,8 @@ namespace AltaVel
                 string formato = dialog.FileName.Substring(dialog.FileName.Length - 4,4);
                 if(formato.ToLower().Equals(".xml")){
                     try{
-                        using (StreamWriter newTask = new StreamWriter(dialog.FileName.ToString())){
-                            newTask.Write(document.InnerXml.ToString());
+                        using (StreamWriter writer = new StreamWriter(dialog.FileName.ToString())){
+                            writer.Write(document.InnerXml.ToString());
                         }
                     }
                     catch (IOException)

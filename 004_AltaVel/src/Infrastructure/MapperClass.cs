@@ -134,7 +134,6 @@ namespace AltaVel.Infrastructure
                     // meal's field.
                     var leftValue = this.bitSubstract(ref bytes, 4);
                     listSum.Add(leftValue);
-                    var converter = new SumConverter();
 
                     stringBuilder.Append(leftValue.ToString());
                 }

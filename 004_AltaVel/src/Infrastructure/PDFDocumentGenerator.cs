@@ -66,12 +66,12 @@ namespace AltaVel.Infrastructure
             foreach (string cell in cellValues)
             {
                 var color = BaseColor.BLACK;
-                var style = 0;
+                var style = Font.NORMAL;
                 var cellValue = cell;
                 if (cell.Contains("|"))
                 {
                     cellValue = cell.Replace("|", "");
-                    style = 1;
+                    style = Font.BOLD;
                 }
 
                 if (cell.Contains("@"))
@@ -96,8 +96,7 @@ namespace AltaVel.Infrastructure
                 }
 
                 cellItem.Padding = padding;
-                // Alignment 1 centres the text.
-                cellItem.HorizontalAlignment = 1;
+                cellItem.HorizontalAlignment = Element.ALIGN_CENTER;
                 pdfCells.Add(cellItem);
             }
 
