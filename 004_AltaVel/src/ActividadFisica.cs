@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using System.Xml;
 using Fenratix.Data;
-using ID = Fenratix.Domain;
+using Dominio = Fenratix.Domain;
 using Fenratix.Data.Mappers;
 
 namespace AltaVel
@@ -28,7 +28,7 @@ namespace AltaVel
         /// P치ciente a quien pertenece la cl칤nica
         /// </summary>
         [XmlIgnore]
-        public ID.Paciente Paciente { get; private set; }
+        public Dominio.Paciente Paciente { get; private set; }
 
         /// <summary>
         /// La secci칩n a la que pertenece esta consulta, para la aplicaci칩n m칩vil
@@ -84,7 +84,7 @@ namespace AltaVel
         /// <summary>
         /// Row de la BD asociada a este objeto en las BD
         /// </summary>
-        private ID.ActividadFisica actividadFisicaRow;
+        private Dominio.ActividadFisica actividadFisicaRow;
 
         #endregion
 
@@ -104,7 +104,7 @@ namespace AltaVel
                 idPaciente = value;
                 // DataContext must be set before this setter runs, which is why every constructor
                 // assigns it first. Paciente is needed by FrecuenciaCardiaca to get the age.
-                Paciente = DataContext.GetById<ID.Paciente>(idPaciente);
+                Paciente = DataContext.GetById<Dominio.Paciente>(idPaciente);
 
                 // Paciente is announced along with IDpaciente because the setter replaces it too.
                 OnPropertyChanged("Paciente");
@@ -227,7 +227,7 @@ namespace AltaVel
 
         //--------------------------------------
 
-        public ID.ActividadFisica GetActividadFisicaRow()
+        public Dominio.ActividadFisica GetActividadFisicaRow()
         {
             return actividadFisicaRow;
         }
@@ -244,7 +244,7 @@ namespace AltaVel
             var Q = new Query();
             Q.Criteria.Add(new Criteria("Paciente.ID", idPaciente));
             Q.Criteria.Add(new Criteria("FechaConsulta", fechaConsulta));
-            actividadFisicaRow = DataContext.GetByCriteria<ID.ActividadFisica>(Q).FirstOrDefault();
+            actividadFisicaRow = DataContext.GetByCriteria<Dominio.ActividadFisica>(Q).FirstOrDefault();
             
             // IDpaciente is set first so Paciente is loaded before the other setters raise their
             // notifications.
@@ -263,7 +263,7 @@ namespace AltaVel
         /// Copies the values of an existing row and keeps the row in actividadFisicaRow, so
         /// persistir saves into it.
         /// </summary>
-        public ActividadFisica(ID.ActividadFisica actividadFisicaRow)
+        public ActividadFisica(Dominio.ActividadFisica actividadFisicaRow)
         {
             DataContext = App.Get<IDataContext>();
             this.actividadFisicaRow = actividadFisicaRow;
@@ -296,7 +296,7 @@ namespace AltaVel
             // becomes 0.
             actividadFisicaRow.TipoActividad = (byte)TipoActividad;
               
-            DataContext.Save<ID.ActividadFisica>(actividadFisicaRow);
+            DataContext.Save<Dominio.ActividadFisica>(actividadFisicaRow);
         }
 
         #region datos calculados desde otras datos del objeto

@@ -54,7 +54,7 @@ namespace AltaVel
         public CalculadoraEquivalentes()
         {
             this.InitializeComponent();
-            this.DataContext = App.Get<IDataContext>() as Fenratix.Data.IDataContext;
+            this.DataContext = App.Get<IDataContext>();
             this.SerializeXMLService = App.Get<ISerializeXMLService>();
             this.CreatePDFService = App.Get<ICreatePDF>();
 
@@ -117,9 +117,9 @@ namespace AltaVel
 
             PropertyPath pathContent = new PropertyPath("Content");
 
-            // Starts at 1 so the group rows sit below row 0, and grupi - 1 indexes the multiplier
+            // Starts at 1 so the group rows sit below row 0, and filaGrupo - 1 indexes the multiplier
             // arrays.
-            int grupi = 1; //1 para usar Grid.SetRow = labels
+            int filaGrupo = 1; //1 para usar Grid.SetRow = labels
             // Meal columns run 1 to 6; column 7 holds the group's portion total.
             int j = 1;
             MultiBinding CaloriasTotalGroupMB;
@@ -135,17 +135,17 @@ namespace AltaVel
             {
                 j=1;
                 CaloriasTotalGroupMB = new MultiBinding() { Converter = conv };
-                hdecGroupMB = new MultiBinding() { Converter = new SumConverter(multiplicadoresHdeC[grupi - 1]) };
-                lipGroupMB=new MultiBinding(){Converter=new SumConverter(multiplicadoresLipidos[grupi-1])};
-                proteinasGroupMB=new MultiBinding(){Converter=new SumConverter(multiplicadoresProteinas [grupi-1])};
+                hdecGroupMB = new MultiBinding() { Converter = new SumConverter(multiplicadoresHdeC[filaGrupo - 1]) };
+                lipGroupMB=new MultiBinding(){Converter=new SumConverter(multiplicadoresLipidos[filaGrupo-1])};
+                proteinasGroupMB=new MultiBinding(){Converter=new SumConverter(multiplicadoresProteinas [filaGrupo-1])};
                 // Calories per portion use 4 kcal/g for carbohydrate and protein and 9 for fat;
                 // for LecheEntera, 4*12 + 9*8 + 4*9 = 156.
-                caloriasGroupMB=new MultiBinding(){Converter = new SumConverter(4 * multiplicadoresHdeC[grupi - 1] + 9 * multiplicadoresLipidos[grupi-1] + 4 * multiplicadoresProteinas[grupi-1])};
+                caloriasGroupMB=new MultiBinding(){Converter = new SumConverter(4 * multiplicadoresHdeC[filaGrupo - 1] + 9 * multiplicadoresLipidos[filaGrupo-1] + 4 * multiplicadoresProteinas[filaGrupo-1])};
                 
                 labelTotalGrupo = new Label() { ContentStringFormat = format, HorizontalAlignment = System.Windows.HorizontalAlignment.Center, FontSize = 12 };
                 labelTotalGrupo.Name = "labelTotal" + grupo;
                 tablaEquivalentes.Children.Add(labelTotalGrupo);
-                Grid.SetRow(labelTotalGrupo, grupi);
+                Grid.SetRow(labelTotalGrupo, filaGrupo);
                 Grid.SetColumn(labelTotalGrupo, 7);
                 labelHdeCGrupo = new Label() { ContentStringFormat = format, HorizontalAlignment = System.Windows.HorizontalAlignment.Center, FontSize = 12 };
                 labelHdeCGrupo.Name = "labelHdeC" + grupo;
@@ -154,25 +154,25 @@ namespace AltaVel
                 // throw.
                 this.RegisterName(labelHdeCGrupo.Name, labelHdeCGrupo);
                 tablaEquivalentes.Children.Add(labelHdeCGrupo);
-                Grid.SetRow(labelHdeCGrupo, grupi);
+                Grid.SetRow(labelHdeCGrupo, filaGrupo);
                 Grid.SetColumn(labelHdeCGrupo, 8);
                 labelLipidosGrupo = new Label() { ContentStringFormat = format, HorizontalAlignment = System.Windows.HorizontalAlignment.Center, FontSize = 12 };
                 labelLipidosGrupo.Name = "labelLipidos" + grupo;
                 this.RegisterName(labelLipidosGrupo.Name, labelLipidosGrupo);
                 tablaEquivalentes.Children.Add(labelLipidosGrupo);
-                Grid.SetRow(labelLipidosGrupo, grupi);
+                Grid.SetRow(labelLipidosGrupo, filaGrupo);
                 Grid.SetColumn(labelLipidosGrupo, 9);
                 labelProteinasGrupo = new Label() { ContentStringFormat = format, HorizontalAlignment = System.Windows.HorizontalAlignment.Center, FontSize = 12 };
                 labelProteinasGrupo.Name = "labelProteinas" + grupo;
                 this.RegisterName(labelProteinasGrupo.Name, labelProteinasGrupo);
                 tablaEquivalentes.Children.Add(labelProteinasGrupo);
-                Grid.SetRow(labelProteinasGrupo, grupi);
+                Grid.SetRow(labelProteinasGrupo, filaGrupo);
                 Grid.SetColumn(labelProteinasGrupo, 10);
                 labelCaloriasGrupo = new Label() { ContentStringFormat = format, HorizontalAlignment = System.Windows.HorizontalAlignment.Center, FontSize = 12 };
                 labelCaloriasGrupo.Name = "labelCalorias" + grupo;
                 this.RegisterName(labelCaloriasGrupo.Name, labelCaloriasGrupo);
                 tablaEquivalentes.Children.Add(labelCaloriasGrupo);
-                Grid.SetRow(labelCaloriasGrupo, grupi);
+                Grid.SetRow(labelCaloriasGrupo, filaGrupo);
                 Grid.SetColumn(labelCaloriasGrupo, 11);
 
                 foreach (string t in ingestas)
@@ -184,7 +184,7 @@ namespace AltaVel
                     tablaEquivalentes.Children.Add(upD);
                     upD.Name = "upDown" + grupo + "_" + t;
                     this.RegisterName(upD.Name, upD);
-                    Grid.SetRow(upD, grupi);
+                    Grid.SetRow(upD, filaGrupo);
                     Grid.SetColumn(upD, j);
                     path = new PropertyPath("Value");
 
@@ -211,7 +211,7 @@ namespace AltaVel
                 LipidosTotalMB.Bindings.Add(new System.Windows.Data.Binding() { ElementName = labelLipidosGrupo.Name, Path = pathContent });
                 proteinasTotalMB.Bindings.Add(new System.Windows.Data.Binding() { ElementName = labelProteinasGrupo.Name, Path = pathContent });
                 caloriasTotalMB.Bindings.Add(new System.Windows.Data.Binding() { ElementName = labelCaloriasGrupo.Name, Path = pathContent });
-                grupi++;
+                filaGrupo++;
             }
             totalhdecLabel.SetBinding(ContentControl.ContentProperty, HdeCTotalMB);
             totalLipidosLabel.SetBinding(ContentControl.ContentProperty, LipidosTotalMB);
@@ -294,19 +294,19 @@ namespace AltaVel
                 {
                     // Six meals at 4 bits each use 24 bits, which fits in the int; for counts
                     // 1,0,2,0,0,3 the value is 0x102003.
-                    int grupoGuard = 0;
-                    int cadenita =0;
+                    int valorEmpaquetado = 0;
+                    int totalGrupo =0;
                     foreach (string time in ingestas)
                     {
                         string str = "upDown" + grupo + "_" + time;
                         IntegerUpDown iud = (IntegerUpDown)this.FindName(str);
 
-                        cadenita += (int)iud.Value;
-                        this.bitAdd(ref grupoGuard, (int)iud.Value, 4);
+                        totalGrupo += (int)iud.Value;
+                        this.bitAdd(ref valorEmpaquetado, (int)iud.Value, 4);
                     }
-                    cadenaMatematica += cadenita + "|";
+                    cadenaMatematica += totalGrupo + "|";
                     // Writes the packed value into the Equivalente property named after the group.
-                    equivalentesRow.GetType().GetProperty(grupo).SetValue(equivalentesRow, grupoGuard, null);
+                    equivalentesRow.GetType().GetProperty(grupo).SetValue(equivalentesRow, valorEmpaquetado, null);
 
                 }
                 DataContext.Save(equivalentesRow);
@@ -359,18 +359,18 @@ namespace AltaVel
             Mapper = new Infrastructure.MapperClass();
             equivalentes = Mapper.MappEquivalencias(equivalentesRow);
 
-            int cadenita;
+            int valorEmpaquetado;
             string str;
             foreach (string grupo in gruposAlimenticios)
             {
-                cadenita = (int)equivalentesRow.GetType().GetProperty(grupo).GetValue(equivalentesRow);
+                valorEmpaquetado = (int)equivalentesRow.GetType().GetProperty(grupo).GetValue(equivalentesRow);
                 // Walks meals from last to first because bitSubstract takes the lowest slot first,
                 // the reverse of the packing order in Persistir.
                 for(int time=ingestas.Length-1;time>=0;time--)
                 {
                     str = "upDown" + grupo + "_" + ingestas[time];
                     IntegerUpDown iud = (IntegerUpDown)this.FindName(str);
-                    iud.Value =this.bitSubstract(ref cadenita, 4);
+                    iud.Value =this.bitSubstract(ref valorEmpaquetado, 4);
 
                 }
             }

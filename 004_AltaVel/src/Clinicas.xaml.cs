@@ -379,9 +379,9 @@ namespace AltaVel
             {
                 // Takes the last four characters as the extension; a name shorter than four
                 // characters throws here.
-                string fileName = saveDialog.FileName.Substring(saveDialog.FileName.Length - 4, 4);
+                string extension = saveDialog.FileName.Substring(saveDialog.FileName.Length - 4, 4);
                 
-                if (fileName.ToLower().Equals(".pdf"))
+                if (extension.ToLower().Equals(".pdf"))
                 {
                     try
                     {
@@ -432,7 +432,7 @@ namespace AltaVel
                     s.Append("-");
                 }
             }
-            string o = JObject.FromObject(new
+            return JObject.FromObject(new
             {
                 tipo = "consulta",
                 seccion = clinica.Seccion,
@@ -448,7 +448,6 @@ namespace AltaVel
                 }
             }
             ).ToString();
-            return o;
         }
         #endregion
     }

@@ -162,9 +162,9 @@ namespace AltaVel
             {
                 // Last four characters as extension; a name shorter than four characters throws
                 // here.
-                string fileName = saveDialog.FileName.Substring(saveDialog.FileName.Length - 4, 4);
+                string extension = saveDialog.FileName.Substring(saveDialog.FileName.Length - 4, 4);
                 
-                if (fileName.ToLower().Equals(".pdf"))
+                if (extension.ToLower().Equals(".pdf"))
                 {
                     try
                     {
@@ -212,7 +212,7 @@ namespace AltaVel
         public string ExportJson()
         {
             paciente.Seccion = "px_novo";
-            string o = JObject.FromObject(new
+            return JObject.FromObject(new
             {
                 tipo = "exp",
                 seccion = "alta",
@@ -249,7 +249,6 @@ namespace AltaVel
                 }
             }
             ).ToString();
-            return o;
         }
 
 

@@ -43,9 +43,9 @@ namespace AltaVel
             {
                 double cal_total = hidratosDeCarbono * 4 + proteinas * 4 + lipidos * 9;
                 // These divisions run before the zero check. With cal_total 0, double division
-                // yields NaN rather than throwing, and the value is discarded. p_calorias holds
+                // yields NaN rather than throwing, and the value is discarded. p_hidratos holds
                 // the carbohydrate share.
-                double p_calorias = 100 * hidratosDeCarbono * 4 / cal_total;
+                double p_hidratos = 100 * hidratosDeCarbono * 4 / cal_total;
                 double p_proteinas = 100 * proteinas * 4 / cal_total;
                 double p_lipidos = 100 * lipidos * 9 / cal_total;
                 if (cal_total == 0)
@@ -54,7 +54,7 @@ namespace AltaVel
                 // Each share is rounded on its own, so the three need not add to 100. The 370 kcal
                 // example above gives "54% - 22% - 24%".
                 return
-                    p_calorias.ToString(s_format) + "%" + " - " +
+                    p_hidratos.ToString(s_format) + "%" + " - " +
                     p_proteinas.ToString(s_format) + "%" + " - " +
                     p_lipidos.ToString(s_format) + "%";
             }

@@ -64,7 +64,7 @@ namespace AltaVel
         System.Windows.Media.Imaging.BitmapImage bitmap;
         System.Windows.Media.Imaging.TransformedBitmap tbitmap;
         string direccion;
-        bool hayFotoSeleccionada = true;
+        bool sinFotoSeleccionada = true;
         double angle;
         public System.Windows.Media.Imaging.CroppedBitmap cbitmap; 
         #endregion
@@ -147,8 +147,7 @@ namespace AltaVel
 
             tbitmap.BeginInit();
             tbitmap.Source = bitmap;
-            System.Windows.Media.RotateTransform inicial = new System.Windows.Media.RotateTransform(angle);
-            tbitmap.Transform = inicial;
+            tbitmap.Transform = new System.Windows.Media.RotateTransform(angle);
             tbitmap.EndInit();
 
             rotated.Source = tbitmap;
@@ -226,7 +225,7 @@ namespace AltaVel
                 buttonAceptar.IsEnabled = true;
                 buttonRotar.IsEnabled = true;
                 // From here on, show() no longer disables Rotar and Aceptar.
-                hayFotoSeleccionada = false;
+                sinFotoSeleccionada = false;
 
             }
         }
@@ -239,7 +238,7 @@ namespace AltaVel
         {
             // This flag is true until a file has been chosen, and only then are Rotar and Aceptar
             // disabled.
-            if (hayFotoSeleccionada)
+            if (sinFotoSeleccionada)
             {
                 buttonRotar.IsEnabled = false;
                 buttonAceptar.IsEnabled = false;

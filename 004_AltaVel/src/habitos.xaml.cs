@@ -164,9 +164,7 @@ namespace AltaVel
         {
             // Requires CambiarLlave to have been called first. After deletion the field is null,
             // so a later Borrar or export would throw, while Persistir skips it.
-            var value = DataContext.GetById<Fenratix.Domain.Habito>(habito.Id);
-
-            DataContext.Delete<Fenratix.Domain.Habito>(value);
+            DataContext.Delete<Fenratix.Domain.Habito>(DataContext.GetById<Fenratix.Domain.Habito>(habito.Id));
             habito = null;
         }
 
@@ -224,10 +222,10 @@ namespace AltaVel
 
             if (result)
             {
-                var filedialog = System.IO.Path.GetExtension(dialog.FileName);
+                var extension = System.IO.Path.GetExtension(dialog.FileName);
                 // The user can type a different extension, so it is checked again before the PDF
                 // is written.
-                if (filedialog.ToLower().Equals(".pdf"))
+                if (extension.ToLower().Equals(".pdf"))
                 {
                     try
                     {

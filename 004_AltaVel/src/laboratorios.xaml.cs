@@ -143,8 +143,7 @@ namespace AltaVel
             // The row to delete comes from the Laboratorio itself, unlike Habitos, which looks it
             // up by Id. After deletion the field is null and the other methods need CambiarLlave
             // again.
-            Fenratix.Domain.Laboratorio value = laboratorio.GetLaboratorioRow() as Fenratix.Domain.Laboratorio;
-            DataContext.Delete<Fenratix.Domain.Laboratorio>(value);
+            DataContext.Delete<Fenratix.Domain.Laboratorio>(laboratorio.GetLaboratorioRow());
             laboratorio = null;
         }
 
@@ -204,10 +203,10 @@ namespace AltaVel
 
             if (result)
             {
-                var filedialog = System.IO.Path.GetExtension(dialog.FileName);
+                var extension = System.IO.Path.GetExtension(dialog.FileName);
                 // The dialog does not enforce the extension, so anything other than .pdf is
                 // rejected with a message.
-                if (filedialog.ToLower().Equals(".pdf"))
+                if (extension.ToLower().Equals(".pdf"))
                 {
                     try
                     {
