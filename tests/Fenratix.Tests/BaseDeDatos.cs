@@ -8,7 +8,7 @@ using NHibernate;
 namespace Fenratix.Tests
 {
     /// <summary>
-    /// A fresh FenratixDB2.sdf made from 004_AltaVel/FenratixDB2.sql in a folder of its own, and
+    /// A fresh FenratixDB2.sdf made from AltaVel/FenratixDB2.sql in a folder of its own, and
     /// the session factory the program builds on it.
     /// </summary>
     public sealed class BaseDeDatos : IDisposable
